@@ -281,6 +281,8 @@ public class CardsLogic : MonoBehaviour
                 gamesPopupText.text="Player "+startPlayer+" selected "+suitChecker(selectedRung)+"as RUNG";
                 yield return new WaitForSeconds (2);
                 gamesPopup.SetActive(false);
+                rungCaller = true;
+                flagistan = true;
     }
       else
                 {   

@@ -7,4 +7,8 @@ public class LoadLevelOnClick : MonoBehaviour {
 
 		}
 	}
+
+	void LoadNextLevel(){
+		Application.LoadLevel(Application.loadedLevel + 1);
+	}
 }

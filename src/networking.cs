@@ -517,6 +517,10 @@ public class networking : Photon.PunBehaviour
         isInGame = false;
         flags = false;
         noNetwork.SetActive(false);
+        // Card travels in RPCs (NetworkBroadcasting), and Photon sends a class only once it is
+        // registered as a custom type; a second registration is refused and changes nothing.
+        PhotonPeer.RegisterType(typeof(Card), (byte)'C', o => { Card c = (Card)o; return Encoding.UTF8.GetBytes(c.suit + "," + c.number + "," + c.status + "," + c.index); },
+            b => { String[] f = Encoding.UTF8.GetString(b).Split(','); return new Card(int.Parse(f[0]), int.Parse(f[1]), bool.Parse(f[2]), int.Parse(f[3])); });
         // Started by name, so StopCoroutine("WaitAndFindRoom") can stop it.
         StartCoroutine("WaitAndFindRoom");
     }
