@@ -1,0 +1,65 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // The rules the games rest on: the hand's suit counts and order, and the computer seats' choice of card.
+    public class RulesTests
+    {
+        static Player Hand(params int[] deckIndexes)
+        {
+            var p = new Player("Test", 2, 4);
+            foreach (int i in deckIndexes) p.cards.Add(new Card(i / 13 + 1, i % 13 + 1, false, i));
+            return p;
+        }
+
+        [Fact]
+        public void HandIsCountedBySuitAndSortedByDeckOrder()
+        {
+            Player p = Hand(40, 3, 27, 14, 0, 51, 26);
+            p.suitCardCalculator();
+            Assert.Equal(new[] { 2, 1, 2, 2 }, new[] { p.ClubCount, p.DiamondCount, p.HeartCount, p.SpadesCount });
+            p.cards = p.InsertionSorting(p.cards, 7);
+            Assert.Equal(new[] { 0, 3, 14, 26, 27, 40, 51 }, p.cards.Select(c => c.index));
+            Assert.Equal(2, p.getSuitCount(4));
+        }
+
+        [Fact]
+        public void ComputerFollowsSuitWithTheLeastCardThatBeatsTheTable()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            CardsLogic.selectedRung = 4;
+            Player p = Hand(2, 5, 9, 20, 30);
+            p.suitCardCalculator();
+            // Club 5 (index 4) was led: the seat holds clubs 3, 6 and 10 and plays club 6, which beats it.
+            int index = game.turn1Handler(p, new Card(1, 5, true, 4), new Card(1, 5, true, 4));
+            Assert.Equal(5, p.cards[index].index);
+            Assert.True(p.isPlayerSenior);
+        }
+
+        [Fact]
+        public void ComputerWithoutTheLedSuitThatIsTheRungThrowsItsSmallestOtherCard()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            CardsLogic.selectedRung = 1;
+            Player p = Hand(20, 16, 30, 45);
+            p.cards = p.InsertionSorting(p.cards, 4);
+            p.suitCardCalculator();
+            int index = game.turn1Handler(p, new Card(1, 12, true, 11), new Card(1, 12, true, 11));
+            Assert.NotEqual(1, p.cards[index].suit);
+            Assert.False(p.isPlayerSenior);
+        }
+
+        [Fact]
+        public void AverageCardIsTheMiddleOfTheChosenSuit()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            Player p = Hand(0, 1, 2, 13, 14, 15, 16, 17);
+            p.suitCardCalculator();
+            // Five diamonds after three clubs: the third diamond, at hand position 3 + 3 - 1.
+            Assert.Equal(5, game.getAverageNoCard(p, 2));
+            Assert.Equal(1, game.getAverageNoCard(p, 1));
+        }
+    }
+}
