@@ -61,7 +61,7 @@ namespace Host
 
         /// <summary>The 52 cards "Club 1".."Spades 13" under "Tabletop"; card i is of suit i/13+1
         /// and number i%13+1.</summary>
-        static Animator[] Deck(GameObject tabletop, Sprite back, MonoBehaviour gamePlay)
+        static Animator[] Deck(GameObject tabletop, Sprite back, GamePlay gamePlay)
         {
             var cards = new Animator[52];
             for (int i = 0; i < 52; i++)
@@ -73,7 +73,7 @@ namespace Host
                 card.AddComponent<AudioSource>();
                 MyPlayer player = card.AddComponent<MyPlayer>();
                 player.enabled = false;
-                player.gamePlayObj = (GamePlay)gamePlay;
+                player.gamePlayObj = gamePlay;
             }
             return cards;
         }
@@ -89,52 +89,51 @@ namespace Host
             return Enumerable.Range(1, count).Select(i => make(prefix + " " + i, parent).gameObject).ToArray();
         }
 
-        static void SinglePlayer()
+        /// <summary>What both games' scenes hold: the table, the hands, the rung dialog, the
+        /// popups, the scores and the end menu.</summary>
+        class Table
         {
-            GameObject turnHandler = Obj("TurnHandler");
+            public Animator[] deck, rungAnimators;
+            public Image[] rungCards;
+            public RectTransform deckRect;
+            public GameObject popUp;
+            public GameObject[] popUpTexts, popUpImages;
+            public Text status;
+            public Image rungShown;
+            public SceneChanging scene;
+        }
+
+        static Table GameTable(GameObject turnHandler, GamePlay gamePlay, MonoBehaviour rungLogic)
+        {
+            var table = new Table();
             turnHandler.AddComponent<AudioSource>();
-            FlipAnimation flipper = turnHandler.AddComponent<FlipAnimation>();
-            CardChanging changer = turnHandler.AddComponent<CardChanging>();
-            CardsLogic logic = turnHandler.AddComponent<CardsLogic>();
-            GamePlay gamePlay = turnHandler.AddComponent<GamePlay>();
+            FlipAnimation flipper = turnHandler.GetComponent<FlipAnimation>();
             Sprite back = Blank("Back");
+            table.deck = Deck(Obj("Tabletop"), back, gamePlay);
 
-            GameObject tabletop = Obj("Tabletop");
-            changer.back = back;
-            changer.tossPlay = Deck(tabletop, back, gamePlay);
-            changer.tossSound = new AudioClip();
-            changer.cardsDistribution = new AudioClip();
-
-            Animator[] hands = Hands();
             GameObject rungDialog = Obj("Hand 4");
             Animator dialog = Animated(rungDialog, "Rung Card");
-            logic.rungCardss = Enumerable.Range(1, 5).Select(i =>
+            table.rungCards = Enumerable.Range(1, 5).Select(i =>
             {
                 Image card = Picture("Rung Card " + i, rungDialog);
                 card.gameObject.AddComponent<myS>();
                 return card;
             }).ToArray();
-            for (int suit = 1; suit <= 4; suit++) Btn("Rung " + Suits[suit - 1], rungDialog, logic, "SelectRung", suit);
-            logic.rungAnimator = new[] { dialog }.Concat(Enumerable.Range(2, 3).Select(seat =>
+            for (int suit = 1; suit <= 4; suit++) Btn("Rung " + Suits[suit - 1], rungDialog, rungLogic, "SelectRung", suit);
+            table.rungAnimators = new[] { dialog }.Concat(Enumerable.Range(2, 3).Select(seat =>
                 Animated(Picture("Rung Of Player " + seat, null).gameObject, "Rung Card"))).ToArray();
 
-            GameObject table = Obj("Table");
-            foreach (string slot in new[] { "Temp", "Temp 1", "Temp 2", "Temp 3" }) Obj(slot, table);
-            logic.t2 = Obj("Deck", table).GetComponent<RectTransform>();
+            GameObject slots = Obj("Table");
+            foreach (string slot in new[] { "Temp", "Temp 1", "Temp 2", "Temp 3" }) Obj(slot, slots);
+            table.deckRect = Obj("Deck", slots).GetComponent<RectTransform>();
+            table.popUp = Obj("Popup");
+            table.popUpTexts = Named("Popup Text", table.popUp, 3, (n, p) => Label(n, p));
+            table.popUpImages = Named("Popup Image", table.popUp, 3, (n, p) => Picture(n, p));
+            table.status = Label("Status", null);
+            table.rungShown = Picture("Rung Shown", null);
 
-            logic.gamesPopup = Obj("Games Popup");
-            logic.gamesPopupText = Label("Games Popup Text", logic.gamesPopup);
-            logic.popUp = Obj("Popup");
-            logic.popUpTextObj = Named("Popup Text", logic.popUp, 3, (n, p) => Label(n, p));
-            logic.popUpImageObj = Named("Popup Image", logic.popUp, 3, (n, p) => Picture(n, p));
-            logic.t = Label("Status", null);
-            logic.RungShow = Picture("Rung Shown", null);
-            logic.gameplayObj = gamePlay;
-            logic.cardChangeObj = changer;
-
-            gamePlay.hands = hands;
+            gamePlay.hands = Hands();
             gamePlay.flipperObj = flipper;
-            gamePlay.cardsLogicObj = logic;
             gamePlay.backCard = back;
             gamePlay.playCard = new AudioClip();
             gamePlay.TurnSound = new AudioClip();
@@ -145,17 +144,16 @@ namespace Host
             gamePlay.timertext = Label("Timer Text", scores);
             gamePlay.turns = Enumerable.Range(1, 4).Select(i => Picture("Turn " + i, scores)).ToArray();
             gamePlay.firstSur = Enumerable.Range(1, 4).Select(i => Picture("Sur " + i, scores)).ToArray();
-            gamePlay.timersSlider = new Slider[0];
+            gamePlay.timersSlider = Enumerable.Range(1, 4).Select(i => Add<Slider>("Timer " + i, scores)).ToArray();
             gamePlay.winImage = Obj("Win Image");
             gamePlay.wonTheText = Label("Winner Text", gamePlay.winImage);
 
             GameObject buttons = Obj("Menu Buttons");
-            SceneChanging scene = buttons.AddComponent<SceneChanging>();
+            SceneChanging scene = table.scene = buttons.AddComponent<SceneChanging>();
             Btn("Pause", buttons, gamePlay, "pause");
             gamePlay.endMenu = Obj("End Menu", buttons);
             gamePlay.pauseOrEnd = Label("End Menu Title", gamePlay.endMenu);
             gamePlay.resume = Btn("Resume", gamePlay.endMenu, gamePlay, "resumeGame").gameObject;
-            gamePlay.playAgain = Btn("Play Again", gamePlay.endMenu, scene, "StartGame").gameObject;
             Btn("Main Menu", gamePlay.endMenu, scene, "MainMenu");
             Btn("Quit", gamePlay.endMenu, gamePlay, "quitToMain");
             scene.soundButton1 = Btn("Sound", gamePlay.endMenu, scene, "audioOffKr");
@@ -165,6 +163,37 @@ namespace Host
             Label("Quit Popup Text", gamePlay.popupOfQuit, "Quit to the main menu?");
             Btn("Yes", gamePlay.popupOfQuit, scene, "ExitToMain");
             Btn("No", gamePlay.popupOfQuit, gamePlay, "resumeGame");
+            return table;
+        }
+
+        static void SinglePlayer()
+        {
+            GameObject turnHandler = Obj("TurnHandler");
+            FlipAnimation flipper = turnHandler.AddComponent<FlipAnimation>();
+            CardChanging changer = turnHandler.AddComponent<CardChanging>();
+            CardsLogic logic = turnHandler.AddComponent<CardsLogic>();
+            GamePlay gamePlay = turnHandler.AddComponent<GamePlay>();
+            Table table = GameTable(turnHandler, gamePlay, logic);
+            gamePlay.playAgain = Btn("Play Again", gamePlay.endMenu, table.scene, "StartGame").gameObject;
+
+            changer.back = gamePlay.backCard;
+            changer.tossPlay = table.deck;
+            changer.tossSound = new AudioClip();
+            changer.cardsDistribution = new AudioClip();
+
+            logic.rungCardss = table.rungCards;
+            logic.rungAnimator = table.rungAnimators;
+            logic.t2 = table.deckRect;
+            logic.gamesPopup = Obj("Games Popup");
+            logic.gamesPopupText = Label("Games Popup Text", logic.gamesPopup);
+            logic.popUp = table.popUp;
+            logic.popUpTextObj = table.popUpTexts;
+            logic.popUpImageObj = table.popUpImages;
+            logic.t = table.status;
+            logic.RungShow = table.rungShown;
+            logic.gameplayObj = gamePlay;
+            logic.cardChangeObj = changer;
+            gamePlay.cardsLogicObj = logic;
 
             FBdataFetcher fetcher = Obj("Player Info").AddComponent<FBdataFetcher>();
             fetcher.name = Label("Player Name", fetcher.gameObject, "You");

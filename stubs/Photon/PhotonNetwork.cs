@@ -41,7 +41,7 @@ public static class PhotonNetwork
             try { client.Connect(server[0], int.Parse(server[1])); }
             catch (Exception) { Engine.Post(() => { tcp = null; Callback("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect); }); return; }
             DisconnectCause cause = DisconnectCause.DisconnectByServer;
-            try { for (byte[] m; (m = Wire.Receive(client.GetStream())) != null;) Engine.Post(() => Handle(m)); }
+            try { for (byte[] m; (m = Wire.Receive(client.GetStream())) != null;) { byte[] message = m; Engine.Post(() => Handle(message)); } }
             catch (Exception) { cause = DisconnectCause.InternalReceiveException; }
             Engine.Post(() => Lost(cause));
         }) { IsBackground = true }.Start();

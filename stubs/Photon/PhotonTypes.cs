@@ -156,7 +156,12 @@ public static class PhotonPeer
         else throw new InvalidOperationException("cannot serialize(): " + t + " is not a supported type; register it with PhotonPeer.RegisterType.");
     }
 
-    static Type ReadType(BinaryReader r, byte k) { return k == 255 ? codes[r.ReadByte()] : builtin[k]; }
+    static Type ReadType(BinaryReader r, byte k)
+    {
+        if (k != 255) return builtin[k];
+        byte code = r.ReadByte();
+        return codes.TryGetValue(code, out Type t) ? t : throw new InvalidOperationException("cannot deserialize(): custom type code " + code + " is not registered.");
+    }
 
     internal static object Read(BinaryReader r)
     {
