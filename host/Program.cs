@@ -77,8 +77,8 @@ namespace Host
             }
         }
 
-        /// <summary>Active objects, less those under a rung card or dialog that has not been
-        /// brought up yet (its "rung" clip not started).</summary>
+        /// <summary>Active objects, less those moved off the screen and those under a rung card or
+        /// dialog that has not been brought up yet (its "rung" clip not started).</summary>
         static IEnumerable<GameObject> Visible()
         {
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => !Hidden(g.transform));
@@ -88,6 +88,7 @@ namespace Host
         {
             Animator a = t.GetComponent<Animator>();
             if (a != null && a.runtimeAnimatorController?.name == "Rung Card" && !a.GetBool("rung")) return true;
+            if (t.position.y > UnityEngine.Screen.height || t.position.x > UnityEngine.Screen.width) return true;
             return t.parent != null && Hidden(t.parent);
         }
 

@@ -393,6 +393,9 @@ public class photonsview : Photon.MonoBehaviour {
 	public void RungAnotherAnimator(int cards,int turn, PhotonMessageInfo info){
 
 		CardsLogicNetwork cll =GameObject.Find ("TurnHandler").GetComponent<CardsLogicNetwork>();
+		// The seat that chose has called the rung, so the dealer goes on dealing.
+		CardsLogicNetwork.rungCaller = true;
+		CardsLogicNetwork.flagistan = true;
 
 		if(turn == 1){
 			if(GameObject.Find ("p3(Clone)").GetComponent<PhotonView>().isMine){
