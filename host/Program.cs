@@ -34,10 +34,10 @@ namespace Host
             Scenes.Setup();
             Engine.LoadScene(options["--scene"]);
             Console.WriteLine("scene " + Engine.SceneName + " (commands: click NAME, key escape, swipe left|right, wait SECONDS, show, quit)");
-            float waitUntil = 0;
+            float clock = 0, waitUntil = 0;
             while (!Engine.QuitRequested)
             {
-                if (Time.time >= waitUntil)
+                if (clock >= waitUntil)
                 {
                     if (lines.IsCompleted) break;
                     if (lines.TryTake(out string line))
@@ -45,11 +45,12 @@ namespace Host
                         string[] parts = line.Trim().Split(' ', 2);
                         string rest = parts.Length > 1 ? parts[1].Trim() : "";
                         if (parts[0] == "quit") break;
-                        if (parts[0] == "wait") waitUntil = Time.time + float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture);
+                        if (parts[0] == "wait") waitUntil = clock + float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture);
                         else Console.WriteLine(Command(parts[0], rest));
                     }
                 }
                 Engine.Step(FrameTime);
+                clock += FrameTime;
                 if (speed > 0) Thread.Sleep((int)(FrameTime * 1000 / speed));
             }
             PlayerPrefs.Flush();
@@ -121,7 +122,7 @@ namespace Host
         public static string Show()
         {
             var lines = new List<string> { "== " + Engine.SceneName + (Time.timeScale == 0 ? " (paused)" : "") };
-            foreach (Text text in Visible().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text != ""))
+            foreach (Text text in Visible().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && !string.IsNullOrEmpty(t.text)))
                 lines.Add("  " + text.name + ": " + text.text.Replace("\n", " | "));
             GameObject hand = GameObject.Find("Hand");
             if (hand != null && hand.transform.childCount > 0)

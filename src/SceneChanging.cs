@@ -54,6 +54,8 @@ public class SceneChanging : MonoBehaviour
 	// Use this for initialization
 	public void Start ()
     { 
+		zebra = GetComponent<AudioSource>();
+		Time.timeScale = 1;
 			if(profilePic)
 			{	
 			profilePic.GetComponent<Image>().sprite=GameObject.Find ("FB_Avatar").GetComponent<Image>().sprite ;
@@ -201,7 +203,7 @@ public class SceneChanging : MonoBehaviour
 		
 		
 		Debug.Log ("How to back function called");
-		Stats_Popup.SetActive (false);
+		How_to_play_Popup.SetActive (false);
 		single_player_button.gameObject.SetActive (true);
 		multi_player_button.gameObject.SetActive (true);
 		stats_button.gameObject.SetActive (true);

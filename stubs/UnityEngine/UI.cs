@@ -36,7 +36,7 @@ namespace UnityEngine.Events
         internal override UnityEventBase CloneWith(Dictionary<Object, Object> map)
         {
             var copy = (UnityEvent)Activator.CreateInstance(GetType());
-            foreach (var call in calls) copy.calls.Add(Tuple.Create((Object)Object.RemapValue(call.Item1, map), call.Item2, call.Item3));
+            foreach (var call in calls) copy.calls.Add(Tuple.Create((Object)Object.RemapValue(call.Item1, map), call.Item2, Object.RemapValue(call.Item3, map)));
             copy.listeners.AddRange(listeners);
             return copy;
         }

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using Microsoft.AspNetCore.Builder;
+using Xunit;
+
+namespace Tests
+{
+    // The networked game for four: four copies of host/, each its own signed-in user, through the
+    // relay and the stats server started here on loopback.
+    public class NetworkTests : IDisposable
+    {
+        readonly Relay relay = new Relay(0);
+        readonly WebApplication web;
+        readonly string dir = Directory.CreateTempSubdirectory("net").FullName;
+        readonly List<Client> clients = new List<Client>();
+
+        public NetworkTests()
+        {
+            web = WebServer.StatsServer.Create(new[] { "--urls", "http://127.0.0.1:0", "--db", Path.Combine(dir, "stats.json") });
+            web.StartAsync().GetAwaiter().GetResult();
+        }
+
+        public void Dispose()
+        {
+            foreach (Client c in clients) c.Dispose();
+            relay.Stop();
+            web.DisposeAsync().AsTask().GetAwaiter().GetResult();
+        }
+
+        class Client : IDisposable
+        {
+            readonly Process process;
+            readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+            public readonly string prefs;
+
+            public Client(NetworkTests test, int user, float speed)
+            {
+                prefs = Path.Combine(test.dir, "prefs" + user + ".json");
+                var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+                foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--scene", "MenuScene", "--speed", speed.ToString(),
+                    "--prefs", prefs, "--log", Path.Combine(test.dir, "log" + user + ".log") })
+                    start.ArgumentList.Add(a);
+                start.Environment["FB_USER"] = user.ToString();
+                start.Environment["http_proxy"] = test.web.Urls.First();
+                start.Environment["PHOTON_SERVER"] = "127.0.0.1:" + test.relay.Port;
+                process = Process.Start(start);
+                process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); };
+                process.BeginOutputReadLine();
+            }
+
+            public void Send(params string[] commands) { foreach (string c in commands) process.StandardInput.WriteLine(c); }
+
+            /// <summary>The screen as `show` prints it.</summary>
+            public string Show()
+            {
+                Send("show");
+                var screen = new List<string>();
+                string line;
+                while (lines.TryTake(out line, 30000))
+                {
+                    if (line.StartsWith("== ")) screen.Clear();
+                    screen.Add(line);
+                    if (line.StartsWith("  clickable:")) return string.Join("\n", screen);
+                }
+                throw new TimeoutException("no screen; exited: " + process.HasExited + "; " + string.Join(" / ", screen));
+            }
+
+            public string Line(string screen, string label) { return screen.Split('\n').FirstOrDefault(l => l.StartsWith("  " + label + ":")) ?? ""; }
+
+            public string Pref(string key)
+            {
+                using var doc = JsonDocument.Parse(File.Exists(prefs) ? File.ReadAllText(prefs) : "{}");
+                return doc.RootElement.TryGetProperty(key, out JsonElement v) ? v.ToString() : "";
+            }
+
+            public void Dispose() { if (!process.HasExited) process.Kill(); }
+        }
+
+        /// <summary>Polls every client's screen until the condition holds for all of them.</summary>
+        static bool Until(IEnumerable<Client> group, Func<Client, string, bool> condition, int seconds, Action<Client, string> act = null)
+        {
+            var watch = Stopwatch.StartNew();
+            var screens = new List<string>();
+            while (watch.Elapsed.TotalSeconds < seconds)
+            {
+                bool all = true;
+                screens.Clear();
+                foreach (Client c in group)
+                {
+                    string screen = c.Show();
+                    screens.Add(screen);
+                    act?.Invoke(c, screen);
+                    all &= condition(c, screen);
+                }
+                if (all) return true;
+                System.Threading.Thread.Sleep(300);
+            }
+            Console.WriteLine(string.Join("\n", screens));
+            return false;
+        }
+
+        List<Client> Join(int count, float speed)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                var c = new Client(this, 1001 + i, speed);
+                clients.Add(c);
+                c.Send("wait 1", "click Facebook Login", "wait 3", "click Multiplayer", "click Lahore", "click Join Game");
+                System.Threading.Thread.Sleep(1500);
+            }
+            return clients;
+        }
+
+        /// <summary>The seat that starts chooses Heart when its dialog shows.</summary>
+        static void CallRung(Client c, string screen)
+        {
+            if (screen.Contains("Rung Heart")) c.Send("click Rung Heart");
+        }
+
+        [Fact]
+        public void FourClientsMeetThenTossDealAndPlayAFirstTrick()
+        {
+            List<Client> four = Join(4, 4);
+            Assert.True(Until(four, (c, s) => s.Contains("Player 4 Name") && s.Contains("== Rung"), 120));
+            string[] names = { "Asha", "Bilal", "Chen", "Dana" };
+            for (int i = 0; i < 4; i++)
+                Assert.Equal("  Player 1 Name: " + names[i], four[i].Line(four[i].Show(), "Player 1 Name"));
+            Assert.True(Until(four, (c, s) => c.Line(s, "your hand").Split(',').Length == 13 && s.Contains("Hand 3: 13 cards"), 240, CallRung));
+            Assert.True(Until(four, (c, s) => c.Line(s, "your hand").Split(',').Length == 12, 240, (c, s) =>
+            {
+                string mine = c.Line(s, "your hand").Split(": ").Last().Split(", ").FirstOrDefault(card => card.EndsWith("*"));
+                if (mine != null && c.Line(s, "Timer Text") != "") c.Send("click " + mine.TrimEnd('*'), "click " + mine.TrimEnd('*'));
+            }));
+            // The trick is over on every client: the lead has passed to its winner, whose cards are now playable.
+            Assert.True(Until(four, (c, s) => c.Line(s, "table") == "  table: ", 60));
+            Assert.True(Until(four.Take(1), (first, s) => four.Count(c => c.Line(c.Show(), "your hand").Contains("*")) == 1, 60));
+        }
+
+        [Fact]
+        public void AWholeGameThroughAutoPlayIsSavedOncePerSeatAndPlayedAgain()
+        {
+            List<Client> four = Join(4, 25);
+            Assert.True(Until(four, (c, s) => c.Pref("Total_Games_Played") == "1", 900, CallRung));
+            Assert.True(Until(four, (c, s) => s.Contains("Play Again"), 60));
+            Assert.Equal(2, four.Count(c => c.Pref("Games_Won") == "1"));
+            Assert.All(four, c => Assert.Equal(c.Pref("Games_Won") == "1" ? "1375" : "900", c.Pref("Coins")));
+            foreach (Client c in four) c.Send("click Play Again");
+            Assert.True(Until(four, (c, s) => s.Contains(" cards") || s.Contains("your hand"), 120));
+            Assert.All(four, c => Assert.Equal("1", c.Pref("Total_Games_Played")));
+        }
+    }
+}
