@@ -100,7 +100,7 @@ namespace Tests
                 if (all) return true;
                 System.Threading.Thread.Sleep(300);
             }
-            Console.WriteLine(string.Join("\n", screens));
+            File.WriteAllText(Path.Combine(Path.GetTempPath(), "network-screens.txt"), string.Join("\n", screens));
             return false;
         }
 
@@ -110,8 +110,10 @@ namespace Tests
             {
                 var c = new Client(this, 1001 + i, speed);
                 clients.Add(c);
-                c.Send("wait 1", "click Facebook Login", "wait 3", "click Multiplayer", "click Lahore", "click Join Game");
-                System.Threading.Thread.Sleep(1500);
+                c.Send("wait 1", "click Facebook Login");
+                Assert.True(Until(new[] { c }, (me, screen) => screen.Contains("Multiplayer,"), 60));
+                c.Send("click Multiplayer", "click Lahore", "click Join Game");
+                System.Threading.Thread.Sleep(1000);
             }
             return clients;
         }
@@ -152,6 +154,24 @@ namespace Tests
             foreach (Client c in four) c.Send("click Play Again");
             Assert.True(Until(four, (c, s) => s.Contains(" cards") || s.Contains("your hand"), 120));
             Assert.All(four, c => Assert.Equal("1", c.Pref("Total_Games_Played")));
+        }
+
+        [Fact]
+        public void AloneInARoomTheWaitRunsOutBackToTheMenu()
+        {
+            Client alone = Join(1, 25)[0];
+            Assert.True(Until(new[] { alone }, (c, s) => s.Contains("Waiting For Players... | 01:"), 60));
+            Assert.True(Until(new[] { alone }, (c, s) => s.Contains("== MenuScene"), 60));
+        }
+
+        [Fact]
+        public void APlayerWhoLeavesEndsTheGameForTheOthers()
+        {
+            List<Client> four = Join(4, 4);
+            Assert.True(Until(four, (c, s) => s.Contains("Hand 2: "), 240, CallRung));
+            four[3].Send("quit");
+            List<Client> others = four.Take(3).ToList();
+            Assert.True(Until(others, (c, s) => c.Pref("Total_Games_Played") == "1" && s.Contains("Result Name 1: "), 60));
         }
     }
 }
