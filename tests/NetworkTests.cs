@@ -104,15 +104,21 @@ namespace Tests
             return false;
         }
 
+        /// <summary>Starts a host signed in as the next user, in the signed-in menu.</summary>
+        Client SignIn(float speed)
+        {
+            var c = new Client(this, 1001 + clients.Count, speed);
+            clients.Add(c);
+            c.Send("wait 1", "click Facebook Login");
+            Assert.True(Until(new[] { c }, (me, screen) => screen.Contains("Multiplayer,"), 60));
+            return c;
+        }
+
         List<Client> Join(int count, float speed)
         {
             for (int i = 0; i < count; i++)
             {
-                var c = new Client(this, 1001 + i, speed);
-                clients.Add(c);
-                c.Send("wait 1", "click Facebook Login");
-                Assert.True(Until(new[] { c }, (me, screen) => screen.Contains("Multiplayer,"), 60));
-                c.Send("click Multiplayer", "click Lahore", "click Join Game");
+                SignIn(speed).Send("click Multiplayer", "click Lahore", "click Join Game");
                 System.Threading.Thread.Sleep(1000);
             }
             return clients;
@@ -150,6 +156,7 @@ namespace Tests
             Assert.True(Until(four, (c, s) => c.Pref("Total_Games_Played") == "1", 900, CallRung));
             Assert.True(Until(four, (c, s) => s.Contains("Play Again"), 60));
             Assert.Equal(2, four.Count(c => c.Pref("Games_Won") == "1"));
+            Assert.Single(four.Select(c => c.Line(c.Show(), "Team Tricks")).Distinct());
             Assert.All(four, c => Assert.Equal(c.Pref("Games_Won") == "1" ? "1375" : "900", c.Pref("Coins")));
             foreach (Client c in four) c.Send("click Play Again");
             Assert.True(Until(four, (c, s) => s.Contains(" cards") || s.Contains("your hand"), 120));
@@ -172,6 +179,39 @@ namespace Tests
             four[3].Send("quit");
             List<Client> others = four.Take(3).ToList();
             Assert.True(Until(others, (c, s) => c.Pref("Total_Games_Played") == "1" && s.Contains("Result Name 1: "), 60));
+        }
+
+        [Fact]
+        public void InvitedFriendsFindTheInvitersRoom()
+        {
+            Client inviter = SignIn(4);
+            List<Client> friends = new[] { SignIn(4), SignIn(4), SignIn(4) }.ToList();
+            inviter.Send("click Multiplayer", "click Lahore", "click Create Game", "click Play With Friends");
+            Assert.True(Until(new[] { inviter }, (c, s) => s.Contains("Invite,"), 30));
+            inviter.Send("click Invite", "click Invite", "click Invite");
+            Assert.True(Until(new[] { inviter }, (c, s) => s.Contains("Waiting For Players"), 30));
+            Assert.Equal("1002?1003?1004", inviter.Pref("RoomName"));
+            Assert.True(Until(friends, (c, s) => s.Contains("== Rung"), 120, (c, s) =>
+            {
+                if (s.Contains("New Game Available")) c.Send("click New Game Available");
+            }));
+            Assert.True(Until(clients, (c, s) => s.Contains("Player 4 Name"), 60));
+        }
+
+        [Fact]
+        public void APartnerOnlyInvitationBringsThePartnerIntoTheRoom()
+        {
+            Client inviter = SignIn(4), partner = SignIn(4);
+            inviter.Send("click Multiplayer", "click Lahore", "click Create Game", "click Select Partner", "click Partner Only");
+            Assert.True(Until(new[] { inviter }, (c, s) => s.Contains("Invite,"), 30));
+            inviter.Send("click Invite");
+            Assert.True(Until(new[] { inviter }, (c, s) => s.Contains("Waiting For Players"), 30));
+            Assert.Equal("1002?0?0", inviter.Pref("RoomName"));
+            Assert.True(Until(new[] { partner }, (c, s) => s.Contains("== Rung"), 120, (c, s) =>
+            {
+                if (s.Contains("New Game Available")) c.Send("click New Game Available");
+            }));
+            Assert.True(Until(new[] { inviter, partner }, (c, s) => s.Contains("Name: Asha") && s.Contains("Name: Bilal"), 60));
         }
     }
 }
