@@ -72,10 +72,19 @@ namespace Tests
 
             public string Line(string screen, string label) { return screen.Split('\n').FirstOrDefault(l => l.StartsWith("  " + label + ":")) ?? ""; }
 
+            /// <summary>A stored preference; the file may be caught while the host rewrites it.</summary>
             public string Pref(string key)
             {
-                using var doc = JsonDocument.Parse(File.Exists(prefs) ? File.ReadAllText(prefs) : "{}");
-                return doc.RootElement.TryGetProperty(key, out JsonElement v) ? v.ToString() : "";
+                try
+                {
+                    using var doc = JsonDocument.Parse(File.ReadAllText(prefs));
+                    return doc.RootElement.TryGetProperty(key, out JsonElement v) ? v.ToString() : "";
+                }
+                catch (Exception e) when (e is IOException || e is JsonException)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    return Pref(key);
+                }
             }
 
             public void Dispose() { if (!process.HasExited) process.Kill(); }
