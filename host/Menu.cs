@@ -76,6 +76,7 @@ namespace Host
             Btn("Friends Temp", menu, scene, "PlayWithFriends_Temp_popup");
             Btn("Game Rooms Temp", menu, scene, "GameRooms_Temp_popup");
             Btn("Leaderboard", menu, fb, "Get_Scores");
+            fb.scoreDisplayText = Label("Scores", menu); // the leaderboard's lines, beside its button
             Btn("Invite Friends", menu, fb, "onAddNewFriends");
             fb.fbLogout_button = Btn("Facebook Logout", menu, fb, "logoutFB").gameObject;
             fb.fbLogout_button.SetActive(false);
@@ -83,7 +84,6 @@ namespace Host
             // The friends list (FBholder.FriendList), each row a copy of the entry prefab.
             GameObject friends = scene.PlayWithFriends_gameobject = fb.PlayWithFriends_gameobject = Obj("Play With Friends Panel", main, false);
             fb.InviteText = Label("Invite Text", friends);
-            fb.scoreDisplayText = Label("Scores", friends);
             fb.friendScrollList = Obj("Friends List", friends);
             GameObject row = Obj("Friend Entry");
             Text id = Label("id", row);

@@ -26,7 +26,7 @@ namespace Host
         static void Multiplayer()
         {
             GameObject turnHandler = Obj("TurnHandler");
-            FlipAnimation flipper = turnHandler.AddComponent<FlipAnimation>();
+            turnHandler.AddComponent<FlipAnimation>();
             CardChangingMul changer = turnHandler.AddComponent<CardChangingMul>();
             CardsLogicNetwork logic = turnHandler.AddComponent<CardsLogicNetwork>();
             GamePlay gamePlay = turnHandler.AddComponent<GamePlay>();

@@ -169,7 +169,7 @@ namespace Host
         static void SinglePlayer()
         {
             GameObject turnHandler = Obj("TurnHandler");
-            FlipAnimation flipper = turnHandler.AddComponent<FlipAnimation>();
+            turnHandler.AddComponent<FlipAnimation>();
             CardChanging changer = turnHandler.AddComponent<CardChanging>();
             CardsLogic logic = turnHandler.AddComponent<CardsLogic>();
             GamePlay gamePlay = turnHandler.AddComponent<GamePlay>();

@@ -27,8 +27,6 @@ namespace UnityEngine
             rgba = new byte[width * height * 4];
         }
 
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-
         public bool LoadImage(byte[] data)
         {
             try
@@ -51,10 +49,7 @@ namespace UnityEngine
             }
         }
 
-        public void Apply() { }
     }
-
-    public enum TextureFormat { RGBA32, ARGB32, RGB24 }
 
     public class Sprite : Object
     {
@@ -112,11 +107,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute, loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { }
     }
@@ -124,7 +117,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static bool pause;
-        public static float volume = 1;
     }
 
     public struct AnimatorStateInfo { }

@@ -63,7 +63,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Frame++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Action[] actions;
@@ -77,8 +76,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (coroutines.Contains(c)) Resume(c);
             foreach (Animator a in animators.ToArray()) Guard(a.Tick);
-            foreach (MonoBehaviour b in behaviours.ToArray())
-                if (b.started && Live(b) && b.enabled) Call(b, "LateUpdate", null);
 
             foreach (Object o in pendingDestroy.ToArray())
             {
@@ -224,7 +221,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, time;
         public static float timeScale = 1;
     }
 }

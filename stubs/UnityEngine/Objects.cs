@@ -48,8 +48,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return Engine.LiveObjects().Where(g => g.activeInHierarchy)
@@ -177,8 +175,6 @@ namespace UnityEngine
             return Engine.Walk(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject root in Engine.roots.ToArray())
@@ -213,7 +209,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
         public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
         internal new object MemberwiseClone() { return base.MemberwiseClone(); }
@@ -222,7 +217,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -242,14 +236,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.stack.Contains(routine)); }
         public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
         public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(Delayed(methodName, time)); }
-
-        IEnumerator Delayed(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.Call(this, methodName, null);
-        }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -274,9 +260,6 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -299,9 +282,6 @@ namespace UnityEngine
             parentTransform.children.Insert(Math.Max(0, Math.Min(index, parentTransform.children.Count)), this);
         }
 
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
         public Transform Find(string path)
         {
             Transform t = this;
@@ -319,13 +299,12 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin, anchorMax, offsetMin, offsetMax, pivot, sizeDelta, anchoredPosition;
+        public Vector2 anchorMin, anchorMax, offsetMin, offsetMax;
 
         internal void CopyFrom(RectTransform t)
         {
             localPosition = t.localPosition; localScale = t.localScale; eulerAngles = t.eulerAngles;
             anchorMin = t.anchorMin; anchorMax = t.anchorMax; offsetMin = t.offsetMin; offsetMax = t.offsetMax;
-            pivot = t.pivot; sizeDelta = t.sizeDelta; anchoredPosition = t.anchoredPosition;
         }
     }
 }

@@ -56,8 +56,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
 
         public static void Flush()
         {
@@ -65,8 +63,6 @@ namespace UnityEngine
             dirty = false;
             File.WriteAllText(file, JsonSerializer.Serialize(values));
         }
-
-        public static void Save() { Flush(); }
     }
 
     public enum KeyCode { None, Escape, Return, Space }

@@ -49,7 +49,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles;
         public static Quaternion identity { get { return new Quaternion(); } }
-        public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
     }
 
     public struct Color
@@ -71,6 +70,5 @@ namespace UnityEngine
         public static void InitState(int seed) { source = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
-        public static float value { get { return (float)source.NextDouble(); } }
     }
 }
