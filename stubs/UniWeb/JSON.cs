@@ -1,6 +1,8 @@
 // Stand-in for the JSON helper class shipped with the HTTP request library: decodes JSON text into
 // Hashtable / ArrayList / string / int (long when too big) / double / bool / null via JsonDocument.
+// An object's Hashtable enumerates its fields in the text's order (callers read a row field by field).
 using System.Collections;
+using System.Collections.Specialized;
 using System.Text.Json;
 
 public class JSON
@@ -25,7 +27,7 @@ public class JSON
         switch (e.ValueKind)
         {
             case JsonValueKind.Object:
-                var table = new Hashtable();
+                var table = new InOrder();
                 foreach (var p in e.EnumerateObject()) table[p.Name] = Convert(p.Value);
                 return table;
             case JsonValueKind.Array:
@@ -41,5 +43,12 @@ public class JSON
             case JsonValueKind.False: return false;
             default: return null;
         }
+    }
+
+    class InOrder : Hashtable
+    {
+        readonly OrderedDictionary order = new OrderedDictionary();
+        public override object this[object key] { get => base[key]; set { base[key] = value; order[key] = value; } }
+        public override IDictionaryEnumerator GetEnumerator() => order.GetEnumerator();
     }
 }
