@@ -100,20 +100,14 @@ namespace Host
             var at = new Vector3(Screen.width / 2, Screen.height / 2, 0);
             Input.MouseDown(at);
             Input.MouseUp(at);
-            foreach (GameObject g in Visible().Where(g => g.name == name))
-            {
-                Button button = g.GetComponent<Button>();
-                if (button != null && button.enabled && button.interactable)
-                {
-                    button.onClick.Invoke();
-                    return "";
-                }
-                var handlers = g.GetComponents<MonoBehaviour>().Where(b => b.enabled && b is IPointerClickHandler).ToArray();
-                foreach (IPointerClickHandler handler in handlers)
+            GameObject g = Visible().FirstOrDefault(o => o.name == name && Clickable(o));
+            if (g == null) return "nothing to click named " + name;
+            Button button = g.GetComponent<Button>();
+            if (button != null) button.onClick.Invoke();
+            else
+                foreach (IPointerClickHandler handler in g.GetComponents<MonoBehaviour>().Where(b => b.enabled && b is IPointerClickHandler).ToArray())
                     Engine.Guard(() => handler.OnPointerClick(new PointerEventData()));
-                if (handlers.Length > 0) return "";
-            }
-            return "nothing to click named " + name;
+            return "";
         }
 
         static string CardName(Image image) { return image.sprite == null ? "?" : image.sprite.name; }
@@ -122,7 +116,8 @@ namespace Host
         public static string Show()
         {
             var lines = new List<string> { "== " + Engine.SceneName + (Time.timeScale == 0 ? " (paused)" : "") };
-            foreach (Text text in Visible().Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && !string.IsNullOrEmpty(t.text)))
+            List<GameObject> visible = Visible().ToList();
+            foreach (Text text in visible.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && !string.IsNullOrEmpty(t.text)))
                 lines.Add("  " + text.name + ": " + text.text.Replace("\n", " | "));
             GameObject hand = GameObject.Find("Hand");
             if (hand != null && hand.transform.childCount > 0)
@@ -137,9 +132,9 @@ namespace Host
                 var table = tabletop.transform.Cast<Transform>().Where(c => CardName(c.GetComponent<Image>()) == c.name && !Gathered(c)).Select(c => c.name);
                 lines.Add("  table: " + string.Join(", ", table));
             }
-            foreach (Image rung in Visible().Select(g => g.GetComponent<Image>()).Where(i => i != null && i.name.StartsWith("Rung") && i.sprite != null && i.sprite.name.Length == 1))
+            foreach (Image rung in visible.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.name.StartsWith("Rung") && i.sprite != null && i.sprite.name.Length == 1))
                 lines.Add("  " + rung.name + ": " + Scenes.Suits[int.Parse(rung.sprite.name) - 1]);
-            lines.Add("  clickable: " + string.Join(", ", Visible().Where(Clickable).Select(g => g.name).Distinct()));
+            lines.Add("  clickable: " + string.Join(", ", visible.Where(Clickable).Select(g => g.name).Distinct()));
             return string.Join(Environment.NewLine, lines);
         }
 
