@@ -1939,8 +1939,8 @@ public class GamePlay : MonoBehaviour
 		return index;
 	}
 	/// <summary>
-	/// Returns the lowest-numbered card that is not trump. The search starts at the first non-trump
-	/// card in the hand, so at least one such card must exist.
+	/// Returns the lowest-numbered card that is not trump. A hand of trumps alone gives its lowest
+	/// card, as check_smallest_card_without_rung does.
 	/// </summary>
 	public int check_smallest_card_with_rung(Player p, int rungSuit) {
 		int index = -1;
@@ -1953,6 +1953,7 @@ public class GamePlay : MonoBehaviour
 			startIndex = 0;
 			while (rungSuit == p.cards[startIndex].suit) {
 				startIndex++;
+				if (startIndex == p.cards.Count) return check_smallest_card_without_rung (p);
 			}
 			minRemvoal = p.cards [startIndex].number;
 			Debug.Log (startIndex);

@@ -52,6 +52,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ComputerHoldingOnlyTheRungWhilePartnerLeadsStillThrowsACard()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            CardsLogic.selectedRung = 3;
+            CardsLogic.p4 = new Player("Partner", 4, 2) { isPlayerSenior = true };
+            // Club 12 was led and the partner holds the trick; the seat has hearts, the rung, alone.
+            game.table_thrown_cards_list.Add(new Card(1, 12, true, 11));
+            Player p = Hand(30, 27, 35);
+            p.suitCardCalculator();
+            int index = game.check_partner_senior(p);
+            Assert.Equal(27, p.cards[index].index);
+        }
+
+        [Fact]
         public void AverageCardIsTheMiddleOfTheChosenSuit()
         {
             GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
