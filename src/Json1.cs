@@ -423,8 +423,8 @@ public class Json1 : MonoBehaviour {
 					}
 
 				}
+				PlayerPrefs.SetString ("update_state_flag", "true");
 			});	
-			PlayerPrefs.SetString ("update_state_flag", "true");
 			yield return null;
 	}
 	public string chooseRankName(int rank)

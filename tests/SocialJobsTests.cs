@@ -274,8 +274,19 @@ namespace Tests
             Serve("{\"1001\":{\"FB_ID\":\"1001\",\"Rank_No\":12,\"Total_Games_Played\":10,\"Games_Won\":4,\"Games_Lost\":6,\"Coat_Won\":1," +
                 "\"Goon_Coat_Won\":2,\"Coins\":2300,\"Win_Percentage\":0,\"Total_Coins_Won\":200,\"Rank_Name\":\"Skilled\"," +
                 "\"Current_Rank_Scores\":300,\"Rank_Score_To_Acheive\":250}}");
-            SignIn();
-            Assert.True(Until(() => PlayerPrefs.GetString("Coins") == "2300"));
+            Open();
+            Click("Facebook Login");
+            // Frames as fast as the host's --speed 0 runs them: the answer to /get takes several,
+            // and the upload that follows it sends the downloaded figures.
+            for (var clock = System.Diagnostics.Stopwatch.StartNew(); !Log().Contains("{\"result\":\"success\"}") && clock.ElapsedMilliseconds < 10000;)
+                Engine.Step(Program.FrameTime);
+            Assert.Equal(2300, Row("1001")["Coins"].GetValue<long>());
+            Assert.Equal(10, Row("1001")["Total_Games_Played"].GetValue<long>());
+            Assert.Equal("Skilled", Row("1001")["Rank_Name"].GetValue<string>());
+            Click("Stats");
+            Assert.Equal("2300", Text("Stats Coins"));
+            Assert.Equal("10", Text("Games Played"));
+            Assert.Equal("Skilled", Text("Rank Name"));
             Json1 stats = GameObject.Find("Player Stats").GetComponent<Json1>();
             Assert.Equal(12, PlayerPrefs.GetInt("Rank_No"));
             Assert.Equal(4, PlayerPrefs.GetInt("Games_Won"));
