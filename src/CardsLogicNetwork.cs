@@ -391,7 +391,7 @@ public class CardsLogicNetwork : MonoBehaviour
                                 timerForPopup = timerForPopup + Time.deltaTime;
                                 if (timerForPopup <= 1.5f)
                                 {
-                                    popUpText2.text = "Player " + turn + " is Dealing";
+                                    popUpText2.text = "Player " + startPlayer + " is Dealing";
                                     popUp.SetActive(true);
                                     timer = 0.5f;
                                 }

@@ -219,12 +219,13 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	public int getMinimumCountSuit(Player p1) {
 		int leastSuitNo = 0;
+		int selectedRung = FlipAnimation.isMultiPlayer ? CardsLogicNetwork.selectedRung : CardsLogic.selectedRung;
 		Debug.Log(p1.ClubCount + "   " + p1.DiamondCount + "   " + p1.HeartCount + "   " + p1.SpadesCount + "   ");
 
 		// Each block considers one candidate suit against the two other non-trump suits. A suit
 		// with zero cards is ignored rather than counted as the smallest.
-		if (CardsLogicNetwork.selectedRung != 1) {
-			if (CardsLogicNetwork.selectedRung == 2) {
+		if (selectedRung != 1) {
+			if (selectedRung == 2) {
 				if (p1.ClubCount <= p1.HeartCount && p1.ClubCount <= p1.SpadesCount && p1.ClubCount != 0) {
 					leastSuitNo = 1;
 				} else if (p1.ClubCount <= p1.HeartCount && p1.SpadesCount == 0 && p1.ClubCount != 0) {
@@ -234,7 +235,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.HeartCount == 0 && p1.SpadesCount == 0 && p1.ClubCount != 0) {
 					leastSuitNo = 1;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 3) {
+			} else if (selectedRung == 3) {
 				if (p1.ClubCount <= p1.DiamondCount && p1.ClubCount <= p1.SpadesCount && p1.ClubCount != 0) {
 					leastSuitNo = 1;
 				} else if (p1.ClubCount <= p1.DiamondCount && p1.SpadesCount == 0 && p1.ClubCount != 0) {
@@ -244,7 +245,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.SpadesCount == 0 && p1.DiamondCount == 0 && p1.ClubCount != 0) {
 					leastSuitNo = 1;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 4) {
+			} else if (selectedRung == 4) {
 				if (p1.ClubCount <= p1.HeartCount && p1.ClubCount <= p1.DiamondCount && p1.ClubCount != 0) {
 					leastSuitNo = 1;
 				} else if (p1.ClubCount <= p1.HeartCount && p1.DiamondCount == 0 && p1.ClubCount != 0) {
@@ -257,8 +258,8 @@ public class GamePlay : MonoBehaviour
 			}
 		}
 
-		if (CardsLogicNetwork.selectedRung != 2) {
-			if (CardsLogicNetwork.selectedRung == 1) {
+		if (selectedRung != 2) {
+			if (selectedRung == 1) {
 				if (p1.DiamondCount <= p1.HeartCount && p1.DiamondCount <= p1.SpadesCount && p1.DiamondCount != 0) {
 					leastSuitNo = 2;
 				} else if (p1.DiamondCount <= p1.HeartCount && p1.SpadesCount == 0 && p1.DiamondCount != 0) {
@@ -268,7 +269,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.HeartCount == 0 && p1.SpadesCount == 0 && p1.DiamondCount != 0) {
 					leastSuitNo = 2;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 3) {
+			} else if (selectedRung == 3) {
 				if (p1.DiamondCount <= p1.ClubCount && p1.DiamondCount <= p1.SpadesCount && p1.DiamondCount != 0) {
 					leastSuitNo = 2;
 				} else if (p1.DiamondCount <= p1.ClubCount && p1.SpadesCount == 0 && p1.DiamondCount != 0) {
@@ -278,7 +279,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.ClubCount == 0 && p1.SpadesCount == 0 && p1.DiamondCount != 0) {
 					leastSuitNo = 2;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 4) {
+			} else if (selectedRung == 4) {
 				if (p1.DiamondCount <= p1.HeartCount && p1.DiamondCount <= p1.ClubCount && p1.DiamondCount != 0) {
 					leastSuitNo = 2;
 				} else if (p1.DiamondCount <= p1.HeartCount && p1.ClubCount == 0 && p1.DiamondCount != 0) {
@@ -291,8 +292,8 @@ public class GamePlay : MonoBehaviour
 			}
 		}
 
-		if (CardsLogicNetwork.selectedRung != 3) {
-			if (CardsLogicNetwork.selectedRung == 1) {
+		if (selectedRung != 3) {
+			if (selectedRung == 1) {
 				if (p1.HeartCount <= p1.DiamondCount && p1.HeartCount <= p1.SpadesCount && p1.HeartCount != 0) {
 					leastSuitNo = 3;
 				} else if (p1.HeartCount <= p1.DiamondCount && p1.SpadesCount == 0 && p1.HeartCount != 0) {
@@ -302,7 +303,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.DiamondCount == 0 && p1.SpadesCount == 0 && p1.HeartCount != 0) {
 					leastSuitNo = 3;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 2) {
+			} else if (selectedRung == 2) {
 				if (p1.HeartCount <= p1.ClubCount && p1.HeartCount <= p1.SpadesCount && p1.HeartCount != 0) {
 					leastSuitNo = 3;
 				} else if (p1.HeartCount <= p1.ClubCount && p1.SpadesCount == 0 && p1.HeartCount != 0) {
@@ -312,7 +313,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.ClubCount == 0 && p1.SpadesCount == 0 && p1.HeartCount != 0) {
 					leastSuitNo = 3;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 4) {
+			} else if (selectedRung == 4) {
 				if (p1.HeartCount <= p1.ClubCount && p1.HeartCount <= p1.DiamondCount && p1.HeartCount != 0) {
 					leastSuitNo = 3;
 				} else if (p1.HeartCount <= p1.ClubCount && p1.DiamondCount == 0 && p1.HeartCount != 0) {
@@ -325,8 +326,8 @@ public class GamePlay : MonoBehaviour
 			}
 		}
 
-		if (CardsLogicNetwork.selectedRung != 4) {
-			if (CardsLogicNetwork.selectedRung == 1) {
+		if (selectedRung != 4) {
+			if (selectedRung == 1) {
 				if (p1.SpadesCount <= p1.DiamondCount && p1.SpadesCount <= p1.HeartCount && p1.SpadesCount != 0) {
 					leastSuitNo = 4;
 				} else if (p1.SpadesCount <= p1.DiamondCount && p1.HeartCount == 0 && p1.SpadesCount != 0) {
@@ -336,7 +337,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.HeartCount == 0 && p1.DiamondCount == 0 && p1.SpadesCount != 0) {
 					leastSuitNo = 4;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 2) {
+			} else if (selectedRung == 2) {
 				if (p1.SpadesCount <= p1.ClubCount && p1.SpadesCount <= p1.HeartCount && p1.SpadesCount != 0) {
 					leastSuitNo = 4;
 				} else if (p1.SpadesCount <= p1.ClubCount && p1.HeartCount == 0 && p1.SpadesCount != 0) {
@@ -346,7 +347,7 @@ public class GamePlay : MonoBehaviour
 				} else if (p1.HeartCount == 0 && p1.ClubCount == 0 && p1.SpadesCount != 0) {
 					leastSuitNo = 4;
 				}
-			} else if (CardsLogicNetwork.selectedRung == 3) {
+			} else if (selectedRung == 3) {
 				if (p1.SpadesCount <= p1.ClubCount && p1.SpadesCount <= p1.DiamondCount && p1.SpadesCount != 0) {
 					leastSuitNo = 4;
 				} else if (p1.SpadesCount <= p1.ClubCount && p1.DiamondCount == 0 && p1.SpadesCount != 0) {

@@ -715,7 +715,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
     /// <summary>
     /// Decides whether the card just played beats the card that was winning the trick. A card of
     /// the same suit wins only with a higher index. A card of another suit wins only when its suit
-    /// is CardsLogic.selectedRung. In multiplayer the result is returned and the caller stores it.
+    /// is the running game's rung (CardsLogicNetwork.selectedRung online). In multiplayer the result is returned and the caller stores it.
     /// Offline it sets CardsLogic.p1.isPlayerSenior directly and the method then returns false, so
     /// offline callers must read the flag rather than the return value.
     /// </summary>
@@ -745,7 +745,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
         {
             // An off-suit card that is not of the selectedRung suit never takes the trick,
             // whatever its index.
-            if (currentCardThrown.suit == CardsLogic.selectedRung)
+            if (currentCardThrown.suit == (FlipAnimation.isMultiPlayer ? CardsLogicNetwork.selectedRung : CardsLogic.selectedRung))
             {
                 if (FlipAnimation.isMultiPlayer)
                 {

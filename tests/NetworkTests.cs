@@ -142,7 +142,15 @@ namespace Tests
         [Fact]
         public void FourClientsMeetThenTossDealAndPlayAFirstTrick()
         {
-            List<Client> four = Join(4, 4);
+            List<Client> four = Join(3, 4);
+            SignIn(4).Send("click Multiplayer", "click Lahore", "click Join Game");
+            // As its toss ends, each client names the dealer: the seat that drew the jack, one for all four.
+            var dealer = new string[4];
+            for (var watch = Stopwatch.StartNew(); dealer.Contains(null) && watch.Elapsed.TotalSeconds < 120;)
+                for (int i = 0; i < 4; i++)
+                    if (dealer[i] == null && four[i].Line(four[i].Show(), "Popup Text 2") is string popup && popup.Contains(" is Dealing")) dealer[i] = popup;
+            Assert.All(dealer, Assert.NotNull);
+            Assert.Single(dealer.Distinct());
             Assert.True(Until(four, (c, s) => s.Contains("Player 4 Name") && s.Contains("== Rung"), 120));
             string[] names = { "Asha", "Bilal", "Chen", "Dana" };
             for (int i = 0; i < 4; i++)
@@ -156,6 +164,36 @@ namespace Tests
             // The trick is over on every client: the lead has passed to its winner, whose cards are now playable.
             Assert.True(Until(four, (c, s) => c.Line(s, "table") == "  table: ", 60));
             Assert.True(Until(four.Take(1), (first, s) => four.Count(c => c.Line(c.Show(), "your hand").Contains("*")) == 1, 60));
+        }
+
+        [Fact]
+        public void ARungCardBeatsTheLedSuitOnEveryClient()
+        {
+            List<Client> four = Join(4, 25);
+            // Hearts, the rung, are kept back but for one thrown by a seat without the led suit; the
+            // trick counts only while no other heart follows it.
+            int trumper = -1;
+            bool spoiled = false;
+            Client leader = null;
+            Assert.True(Until(four, (c, s) => leader != null, 600, (c, s) =>
+            {
+                CallRung(c, s);
+                string[] playable = c.Line(s, "your hand").Split(": ").Last().Split(", ").Where(card => card.EndsWith("*")).Select(card => card.TrimEnd('*')).ToArray();
+                if (playable.Length == 0 || c.Line(s, "Timer Text") == "" || leader != null) return;
+                string table = c.Line(s, "table");
+                if (table == "  table: " && trumper >= 0 && !spoiled) { leader = c; return; }
+                if (table == "  table: ") { trumper = -1; spoiled = false; }
+                string card = playable.FirstOrDefault(x => !x.StartsWith("Heart")) ?? playable[0];
+                if (table != "  table: " && !table.Contains("Heart") && trumper < 0 && playable.FirstOrDefault(x => x.StartsWith("Heart")) is string heart)
+                {
+                    card = heart;
+                    trumper = four.IndexOf(c);
+                }
+                else if (card.StartsWith("Heart") && trumper >= 0) spoiled = true;
+                c.Send("click " + card, "click " + card);
+            }));
+            Assert.Equal(trumper, four.IndexOf(leader));
+            Assert.All(four.Where(c => c != leader), c => Assert.DoesNotContain("*", c.Line(c.Show(), "your hand")));
         }
 
         [Fact]

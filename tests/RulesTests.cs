@@ -66,6 +66,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ComputerShortestSuitIsTheShortestOtherThanTheRung()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            FlipAnimation.isMultiPlayer = false;
+            CardsLogic.selectedRung = 2;
+            CardsLogicNetwork.selectedRung = 1; // an earlier networked game's rung
+            // One diamond (the rung), two clubs, three hearts, four spades.
+            Player p = Hand(13, 0, 1, 26, 27, 28, 39, 40, 41, 42);
+            p.suitCardCalculator();
+            Assert.Equal(1, game.getMinimumCountSuit(p));
+        }
+
+        [Fact]
         public void AverageCardIsTheMiddleOfTheChosenSuit()
         {
             GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
