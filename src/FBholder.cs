@@ -79,6 +79,7 @@ public class FBholder : MonoBehaviour
         connectingPanel.SetActive(false);
         j.GetComponent<Image>().sprite = guest_pic.sprite;
         PlayerPrefs.SetString("Scene", "Menu");
+        if (PhotonNetwork.inRoom) PhotonNetwork.LeaveRoom();
 
         PlayerPrefs.SetString("name1", "Player 1");
         PlayerPrefs.SetString("name2", "Player 2");

@@ -216,6 +216,11 @@ namespace Tests
             Client alone = Join(1, 25)[0];
             Assert.True(Until(new[] { alone }, (c, s) => s.Contains("Waiting For Players... | 01:"), 60));
             Assert.True(Until(new[] { alone }, (c, s) => s.Contains("== MenuScene"), 60));
+            // Out of that room: joining again makes a room of its own that another player joins.
+            alone.Send("click Multiplayer", "click Lahore", "click Join Game");
+            Assert.True(Until(new[] { alone }, (c, s) => s.Contains("Player 1 Name: Asha"), 60));
+            Client other = Join(1, 25)[1];
+            Assert.True(Until(new[] { alone, other }, (c, s) => s.Contains("Name: Asha") && s.Contains("Name: Bilal"), 60));
         }
 
         [Fact]

@@ -58,6 +58,18 @@ public static class PhotonNetwork
         return Request(Wire.Create, w => { w.Write(roomName ?? ""); w.Write(roomOptions == null ? 0 : roomOptions.maxPlayers); });
     }
 
+    /// <summary>Out of the room: the others see this player's objects go, its own networked objects
+    /// are destroyed, and the relay's room list follows, as in the lobby.</summary>
+    public static bool LeaveRoom()
+    {
+        if (!inRoom) return false;
+        Send(Wire.Leave, null);
+        DestroyViews(0);
+        room = null;
+        actor = 0;
+        return true;
+    }
+
     static bool Request(byte op, Action<BinaryWriter> body)
     {
         if (!connected || inRoom) { Debug.LogError("Room operation failed: the client is not in the lobby."); return false; }
@@ -128,6 +140,7 @@ public static class PhotonNetwork
             byte kind = r.ReadByte();
             Callback(kind == 0 ? "OnPhotonJoinRoomFailed" : kind == 1 ? "OnPhotonRandomJoinFailed" : "OnPhotonCreateRoomFailed", (object)new object[] { kind, r.ReadString() });
         }
+        else if (room == null) return; // sent by the relay before it took this client's leave
         else if (op == Wire.PlayerJoined || op == Wire.PlayerLeft)
         {
             var other = new PhotonPlayer(r.ReadInt32());

@@ -5,10 +5,10 @@ using System.IO;
 
 static class Wire
 {
-    // client -> relay: Join(name), JoinRandom, Create(name, max), Event(cache, payload)
+    // client -> relay: Join(name), JoinRandom, Create(name, max), Event(cache, payload), Leave
     // relay -> client: RoomList(players, n x (name, count, max)), Joined(name, max, actor, count),
     //                  Failed(kind, message), PlayerJoined(actor, count), PlayerLeft(actor, count), Event(actor, payload)
-    public const byte Join = 1, JoinRandom = 2, Create = 3, Event = 4,
+    public const byte Join = 1, JoinRandom = 2, Create = 3, Event = 4, Leave = 5,
         RoomList = 10, Joined = 11, Failed = 12, PlayerJoined = 13, PlayerLeft = 14;
 
     public static void Send(Stream s, byte op, Action<BinaryWriter> body)

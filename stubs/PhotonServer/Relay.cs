@@ -1,8 +1,8 @@
 // Stand-in for the game's networking server: a relay on loopback TCP. A lobby lists the rooms;
 // players join a room by name or at random, or create one (with a player limit); each gets an
 // actor number. Events (instantiations, RPCs) go to the other players of the room; cached ones are
-// kept per room and replayed in order to players who join later. When a player leaves, its cached
-// events are dropped and the others are told, so they destroy its objects.
+// kept per room and replayed in order to players who join later. When a player leaves (or its link
+// breaks), its cached events are dropped and the others are told, so they destroy its objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,6 +66,7 @@ public class Relay
                 if (q != p) Send(q, Wire.Event, w => { w.Write(p.actor); w.Write(body); });
             return;
         }
+        if (op == Wire.Leave) { Leave(p); return; }
         if (p.room != null) return;
         if (op == Wire.Join)
         {
