@@ -67,7 +67,7 @@ namespace Host
             fb.fbLogin_button = fbLogin.gameObject;
             scene.networkAlert = Obj("Network Alert", signIn, false);
 
-            GameObject menu = scene.When_Logged_in = fb.When_Logged_in = fb.IsLoggedInObject = Obj("Signed In Menu", main, false);
+            GameObject menu = scene.When_Logged_in = fb.When_Logged_in = Obj("Signed In Menu", main, false);
             scene.multi_player_button = Btn("Multiplayer", menu, scene, "Multiplayer");
             scene.stats_button = Btn("Stats", menu, scene, "Stats");
             scene.how_to_play_button = Btn("How To Play", menu, scene, "HowToPlay");
@@ -75,10 +75,12 @@ namespace Host
             Btn("Multiplayer Rooms", menu, scene, "Multiplayer_Rooms");
             Btn("Friends Temp", menu, scene, "PlayWithFriends_Temp_popup");
             Btn("Game Rooms Temp", menu, scene, "GameRooms_Temp_popup");
-            Btn("Leaderboard", menu, fb, "Get_Scores");
-            fb.scoreDisplayText = Label("Scores", menu); // the leaderboard's lines, beside its button
-            Btn("Invite Friends", menu, fb, "onAddNewFriends");
-            fb.fbLogout_button = Btn("Facebook Logout", menu, fb, "logoutFB").gameObject;
+            // What only a signed-in social user can use (a guest's menu holds none of it).
+            GameObject social = fb.IsLoggedInObject = Obj("Social Menu", menu, false);
+            Btn("Leaderboard", social, fb, "Get_Scores");
+            fb.scoreDisplayText = Label("Scores", social); // the leaderboard's lines, beside its button
+            Btn("Invite Friends", social, fb, "onAddNewFriends");
+            fb.fbLogout_button = Btn("Facebook Logout", social, fb, "logoutFB").gameObject;
             fb.fbLogout_button.SetActive(false);
 
             // The friends list (FBholder.FriendList), each row a copy of the entry prefab.

@@ -37,7 +37,8 @@ namespace Host
             float clock = 0, waitUntil = 0;
             while (!Engine.QuitRequested)
             {
-                if (clock >= waitUntil)
+                // As in the engine, a scene that has just opened runs its first frame (Start) before any input.
+                if (clock >= waitUntil && Engine.Frame > Engine.SceneFrame)
                 {
                     if (lines.IsCompleted) break;
                     if (lines.TryTake(out string line))

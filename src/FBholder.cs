@@ -285,6 +285,7 @@ public class FBholder : MonoBehaviour
             fbLogout_button.SetActive(true);
             IsLoggedInObject.SetActive(true);
             IsNotLoggedInObject.SetActive(false);
+            When_Logged_in.SetActive(true);
             // The name and picture requests run independently, and their callbacks can arrive in
             // either order.
             FB.API("/me?fields=id,first_name,last_name", HttpMethod.GET, DealWithUsername);

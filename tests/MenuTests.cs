@@ -66,7 +66,26 @@ namespace Tests
             Assert.True(Shown("Top Bar"));
             Assert.False(Shown("Sign In"));
             Assert.Equal("1000", Text("Top Bar Coins"));
+            string clickable = Program.Show().Split('\n').Last();
+            Assert.DoesNotContain("Leaderboard", clickable); // a social user's alone
+            Assert.DoesNotContain("Invite Friends", clickable);
             Wait(1);
+            Assert.DoesNotContain("Exception", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void TheHostGivesEachNewSceneItsFirstFrameBeforeACommand()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+            foreach (string a in new[] { typeof(Program).Assembly.Location, "--scene", "Splash", "--speed", "0", "--prefs", prefs, "--log", log })
+                start.ArgumentList.Add(a);
+            using var host = System.Diagnostics.Process.Start(start);
+            host.StandardInput.Write("click Splash\nclick Options\nquit\n"); // the press on the splash opens the menu
+            host.StandardInput.Close();
+            host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            PlayerPrefs.path = prefs;
+            Assert.Equal(1, PlayerPrefs.GetInt("audio"));
             Assert.DoesNotContain("Exception", File.ReadAllText(log));
         }
 

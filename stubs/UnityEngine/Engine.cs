@@ -34,6 +34,8 @@ namespace UnityEngine
         public static int Frame { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static string SceneName { get; private set; }
+        /// <summary>The frame at whose end the scene was loaded (0: before the first frame).</summary>
+        public static int SceneFrame { get; private set; }
 
         /// <summary>Registers a scene in build order; build makes its objects in code.</summary>
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -51,6 +53,7 @@ namespace UnityEngine
                 if (!root.kept && !root.isAsset) DestroyNow(root);
             int index = SceneIndex(name);
             SceneName = name;
+            SceneFrame = Frame;
             Application.loadedLevel = index;
             Application.loadedLevelName = name;
             building = true;
