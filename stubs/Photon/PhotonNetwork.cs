@@ -64,10 +64,16 @@ public static class PhotonNetwork
     {
         if (!inRoom) return false;
         Send(Wire.Leave, null);
-        DestroyViews(0);
+        OutOfRoom();
+        return true;
+    }
+
+    /// <summary>Its networked objects destroyed, the client is in no room.</summary>
+    static void OutOfRoom()
+    {
+        if (inRoom) DestroyViews(0);
         room = null;
         actor = 0;
-        return true;
     }
 
     static bool Request(byte op, Action<BinaryWriter> body)
@@ -168,9 +174,7 @@ public static class PhotonNetwork
         tcp = null;
         connected = false;
         rooms = new RoomInfo[0];
-        if (inRoom) DestroyViews(0);
-        room = null;
-        actor = 0;
+        OutOfRoom();
         Callback("OnConnectionFail", cause);
     }
 
