@@ -87,10 +87,8 @@ public class CardsLogic : MonoBehaviour
 
             for (int j = 1; j <= 13; j++)
             {
-                // cardNumber is i*j-1, a product, so it is not unique per card; for example suit 2
-                // rank 6 and suit 3 rank 4 both give 11. Other code here indexes cards by list
-                // position (suit-1)*13 + rank-1, not by this value.
-                int cardNumber = ((i * j) - 1);
+                // cardNumber is the card's list position, (suit-1)*13 + rank-1.
+                int cardNumber = ((i - 1) * 13 + j - 1);
                 _deck.Add(new Card(i, j, false, cardNumber));
             }
         }

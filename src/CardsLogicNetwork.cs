@@ -125,7 +125,7 @@ public class CardsLogicNetwork : MonoBehaviour
 		{
 			for (int j = 1; j <= 13; j++)
 			{
-				int index = ((i * j)- 1);
+				int index = ((i - 1) * 13 + j - 1);
 				_deck.Add(new Card(i, j, false, index));
 			}
         }

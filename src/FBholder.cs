@@ -144,7 +144,9 @@ public class FBholder : MonoBehaviour
     IEnumerator checkInternetConnection(Action<bool> action) {
         WWW www = new WWW("http://www.bing.com");
         yield return www;
-        string HtmlText = GetHtmlFromUri("http://google.com");
+        var request = System.Threading.Tasks.Task.Run(() => GetHtmlFromUri("http://google.com"));
+        while (!request.IsCompleted) yield return null;
+        string HtmlText = request.Result;
         // An empty string comes from a failed request or a non-2xx status.
         if (HtmlText == "")
         {
@@ -343,7 +345,7 @@ public class FBholder : MonoBehaviour
         if (result.Error != null)
         {
             Debug.Log("problem with getting username");
-            FB.API(Util.GetPictureURL("me", 128, 128), HttpMethod.GET, DealWithProfilePicture);
+            FB.API("/me?fields=id,first_name,last_name", HttpMethod.GET, DealWithUsername);
             return;
         }
 
@@ -495,6 +497,7 @@ public class FBholder : MonoBehaviour
             {
                 Debug.Log("Request cancelled");
                 connectingPanel.SetActive(false);
+                loading.SetBool("isLoading", false);
             }
             else if (responseObject.TryGetValue("request", out obj))
             {
@@ -508,7 +511,8 @@ public class FBholder : MonoBehaviour
                 {
                     GameObject.Find("ButtonGameObject1").GetComponent<SceneChanging>().Join_Game_patnerOnly();  //for patner only==> call this function
                 }
-                GameObject.Find("ButtonGameObject1").GetComponent<SceneChanging>().Join_Game_notRandom();
+                else
+                    GameObject.Find("ButtonGameObject1").GetComponent<SceneChanging>().Join_Game_notRandom();
                 
             }
         }

@@ -1856,7 +1856,7 @@ public class GamePlay : MonoBehaviour
 		}
 		// Returns -1 when there is no trump, or when any trump is above the threshold. Callers
 		// then fall back to another choice.
-		if (case1) {
+		if (case1 && !case3) {
 			if (CardsLogic.selectedRung == 1) {
 				return 0;
 			} else if (CardsLogic.selectedRung == 2) {
@@ -1865,7 +1865,7 @@ public class GamePlay : MonoBehaviour
 				return p.ClubCount + p.DiamondCount;
 			} else
 				return p.ClubCount + p.DiamondCount + p.HeartCount;
-		} else if (case2) {
+		} else if (case2 && !case3) {
 			if (CardsLogic.selectedRung == 1) {
 				if (p.ClubCount == 1) {
 					return 0;

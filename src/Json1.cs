@@ -451,7 +451,7 @@ public class Json1 : MonoBehaviour {
 		} else if (rank < 40) {
 			rankName = "World-Class";
 
-		} else if (rank < 45) {
+		} else if (rank < 50) {
 			rankName = "Legendary";
 		} else if (rank >= 50) {
 			rankName = "King";

@@ -645,6 +645,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
                 Debug.Log(coins_text);
 
                 coins = long.Parse(coins_text);
+                total_coins = long.Parse(PlayerPrefs.GetString("Total_Coins_Won"));
 
                 if (PlayerPrefs.GetString("room_selected").Equals("friends_room"))
                 {

@@ -214,6 +214,7 @@ public class photonsview : Photon.MonoBehaviour {
 					Debug.Log("Text 3  is "+namef);
 					p3name = namef;
 					GameObject.Find("TurnHandler").GetComponent<networking>().p3name = namef;
+					GameObject.Find ("Player 3 Name").GetComponent<Text> ().text = namef;
 					GameObject.Find ("p4(Clone)").GetComponent<photonsview>().fbPicAlreadySet = 1;
 
 					cll.profiles[2].sprite= s1;
@@ -277,6 +278,7 @@ public class photonsview : Photon.MonoBehaviour {
 					Debug.Log("Text 4  is "+namef);
 					p4name = namef;
 					GameObject.Find("TurnHandler").GetComponent<networking>().p4name = namef;
+					GameObject.Find ("Player 4 Name").GetComponent<Text> ().text = namef;
 					GameObject.Find ("p5(Clone)").GetComponent<photonsview>().fbPicAlreadySet = 1;
 
 					cll.profiles[3].sprite= s1;

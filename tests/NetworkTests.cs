@@ -259,6 +259,7 @@ namespace Tests
             inviter.Send("click Invite");
             Assert.True(Until(new[] { inviter }, (c, s) => s.Contains("Waiting For Players"), 30));
             Assert.Equal("1002?0?0", inviter.Pref("RoomName"));
+            Assert.Equal("lahore", inviter.Pref("room_selected"));
             Assert.True(Until(new[] { partner }, (c, s) => s.Contains("== Rung"), 120, (c, s) =>
             {
                 if (s.Contains("New Game Available")) c.Send("click New Game Available");

@@ -52,6 +52,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ComputerWithoutTheLedSuitKeepsARungHandWithAHighCardAndThrowsItsSmallestOtherCard()
+        {
+            GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();
+            CardsLogic.selectedRung = 1;
+            // Five clubs with the queen, then two clubs with the queen; a diamond 2 beside them. Heart 5 was led.
+            foreach (Player p in new[] { Hand(0, 1, 2, 3, 11, 13), Hand(0, 11, 13) })
+            {
+                p.suitCardCalculator();
+                int index = game.turn1Handler(p, new Card(3, 5, true, 30), new Card(3, 5, true, 30));
+                Assert.Equal(13, p.cards[index].index);
+                Assert.False(p.isPlayerSenior);
+            }
+        }
+
+        [Fact]
         public void ComputerHoldingOnlyTheRungWhilePartnerLeadsStillThrowsACard()
         {
             GamePlay game = new GameObject("Rules").AddComponent<GamePlay>();

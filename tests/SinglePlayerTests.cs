@@ -80,6 +80,7 @@ namespace Tests
             Open("Shuffle 1");
             Assert.True(Until(() => CardsLogic.tossEnded, 120));
             CardsLogic logic = GameObject.Find("TurnHandler").GetComponent<CardsLogic>();
+            Assert.Equal(Enumerable.Range(0, 52), logic._deck.Select(c => c.index));
             Assert.Equal("Player " + logic.yoTurn + " is Dealing", logic.t.text);
             Assert.Equal(logic.yoTurn % 4 + 1, CardsLogic.startPlayer);
             Player[] seats = { CardsLogic.p1, CardsLogic.p2, CardsLogic.p3, CardsLogic.p4 };

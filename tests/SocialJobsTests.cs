@@ -170,6 +170,31 @@ namespace Tests
         }
 
         [Fact]
+        public void ASlowConnectivityCheckLeavesTheMenuRunning()
+        {
+            // Every page answers at once but the check's second one, which is held without an answer.
+            var listener = new TcpListener(IPAddress.Loopback, StatsProxy.Port);
+            listener.Start();
+            var held = new System.Collections.Generic.List<TcpClient>();
+            var request = new byte[4096];
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                for (TcpClient c; (c = listener.AcceptTcpClient()) != null;)
+                    if (System.Text.Encoding.ASCII.GetString(request, 0, c.GetStream().Read(request)).Contains("google.com")) held.Add(c);
+                    else using (c) c.GetStream().Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+            });
+            Open();
+            Click("Facebook Login");
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            Assert.True(Until(() => held.Count == 1));
+            Wait(1);
+            Assert.InRange(clock.ElapsedMilliseconds, 0, 10000);
+            Assert.True(Shown("Connecting"));
+            listener.Stop();
+            held.ForEach(c => c.Close());
+        }
+
+        [Fact]
         public void TheNameAndPictureFollowThePlayerIntoAGame()
         {
             Serve();
@@ -304,6 +329,7 @@ namespace Tests
             Assert.Equal("Amature", stats.chooseRankName(5));
             Assert.Equal("Skilled", stats.chooseRankName(14));
             Assert.Equal("Legendary", stats.chooseRankName(44));
+            Assert.Equal("Legendary", stats.chooseRankName(47));
             Assert.Equal("King", stats.chooseRankName(50));
         }
 
@@ -329,6 +355,8 @@ namespace Tests
             Assert.Equal("1002", PlayerPrefs.GetString("PatnerId"));
             Assert.True(Until(() => Engine.SceneName == "Rung"));
             Assert.Equal("false", PlayerPrefs.GetString("isRandomGame"));
+            Engine.Step(Program.FrameTime);
+            Assert.Equal(Enumerable.Range(0, 52), GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>()._deck.Select(c => c.index));
         }
 
         [Fact]
@@ -362,6 +390,14 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("Rank_No")); // 150 is short of 100 + 50 + 100
             Assert.Equal(1, PlayerPrefs.GetInt("Games_Lost"));
             Assert.Equal(50f, PlayerPrefs.GetFloat("Win_Percentage"));
+
+            // A networked game lost in Lahore: the coins won so far stay.
+            GameObject seat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("p2"));
+            Engine.Step(Program.FrameTime);
+            PlayerPrefs.SetString("room_selected", "lahore");
+            seat.GetComponent<NetworkBroadcast>().saveStats(false);
+            Assert.Equal("900", PlayerPrefs.GetString("Coins"));
+            Assert.Equal("50", PlayerPrefs.GetString("Total_Coins_Won"));
         }
     }
 }
