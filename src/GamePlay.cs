@@ -2236,78 +2236,78 @@ public class GamePlay : MonoBehaviour
 		if (FB.IsLoggedIn && saveFlag) {
 			saveFlag = false;
 			Debug.Log ("Update save states in GamePlay");
-			int temp1 = PlayerPrefs.GetInt ("Total_Games_Played");
-			int temp2 = PlayerPrefs.GetInt ("Games_Won");
-			int temp3 = PlayerPrefs.GetInt ("Games_Lost");
-			int temp4 = PlayerPrefs.GetInt ("Rank_No");
-			long temp5 = 0;
-			long temp6 = 0;
+			int total_games_played = PlayerPrefs.GetInt ("Total_Games_Played");
+			int games_won = PlayerPrefs.GetInt ("Games_Won");
+			int games_lost = PlayerPrefs.GetInt ("Games_Lost");
+			int rank_no = PlayerPrefs.GetInt ("Rank_No");
+			long coins = 0;
+			long total_coins = 0;
 			// The next rank threshold is the stored target plus half of it plus 100, using integer
 			// division. For example, a target of 200 gives 200 + 100 + 100 = 400, and a target of
 			// 0 gives 100.
-			int temp7 = PlayerPrefs.GetInt ("Rank_Score_To_Acheive") + PlayerPrefs.GetInt ("Rank_Score_To_Acheive") / 2 + 100;
-			int temp8 = PlayerPrefs.GetInt ("Current_Rank_Scores");
-			Debug.Log (temp7);
-			Debug.Log (temp8);
+			int rank_score_to_achieve = PlayerPrefs.GetInt ("Rank_Score_To_Acheive") + PlayerPrefs.GetInt ("Rank_Score_To_Acheive") / 2 + 100;
+			int rank_score_current = PlayerPrefs.GetInt ("Current_Rank_Scores");
+			Debug.Log (rank_score_to_achieve);
+			Debug.Log (rank_score_current);
 			if (Win_Status) {
-				temp2=temp2+1;
-				string s1=PlayerPrefs.GetString("Coins");
+				games_won=games_won+1;
+				string coins_text=PlayerPrefs.GetString("Coins");
 				// Coins are stored as a string and read with long.Parse, so the value must hold an
 				// integer or this throws. A win adds 25 coins, 50 to the lifetime coins won and 50
 				// rank points.
-				temp5 = long.Parse (s1);
-				temp5 = temp5 + 25;
-				s1=PlayerPrefs.GetString("Total_Coins_Won");
-				temp6 = long.Parse (s1);
-				temp6 = temp6 + 50;
-				temp8 += 50;
+				coins = long.Parse (coins_text);
+				coins = coins + 25;
+				coins_text=PlayerPrefs.GetString("Total_Coins_Won");
+				total_coins = long.Parse (coins_text);
+				total_coins = total_coins + 50;
+				rank_score_current += 50;
 
 			} else 
 			{
-				temp3=temp3+1;
-				string s1=PlayerPrefs.GetString("Coins");
-				Debug.Log (s1);
-				temp5 = long.Parse (s1);
+				games_lost=games_lost+1;
+				string coins_text=PlayerPrefs.GetString("Coins");
+				Debug.Log (coins_text);
+				coins = long.Parse (coins_text);
 				// A loss takes 25 coins, leaves lifetime coins won unchanged and still adds 20
 				// rank points. The coin total can go below zero here.
-				temp5 = temp5 - 25;
-				s1=PlayerPrefs.GetString("Total_Coins_Won");
-				temp6 = long.Parse (s1);
-				temp8 += 20;
-				Debug.Log (temp5.ToString());
+				coins = coins - 25;
+				coins_text=PlayerPrefs.GetString("Total_Coins_Won");
+				total_coins = long.Parse (coins_text);
+				rank_score_current += 20;
+				Debug.Log (coins.ToString());
 			}
 			// Reaching the threshold stores it as the new base target and raises the rank by one.
 			// Only one rank can be gained per game.
-			if (temp8 >= temp7) {
-				PlayerPrefs.SetInt ("Rank_Score_To_Acheive", temp7);
-				temp4 = temp4 + 1;
+			if (rank_score_current >= rank_score_to_achieve) {
+				PlayerPrefs.SetInt ("Rank_Score_To_Acheive", rank_score_to_achieve);
+				rank_no = rank_no + 1;
 			}
-			temp7 = PlayerPrefs.GetInt ("Rank_Score_To_Acheive") + PlayerPrefs.GetInt ("Rank_Score_To_Acheive") / 2 + 100;
+			rank_score_to_achieve = PlayerPrefs.GetInt ("Rank_Score_To_Acheive") + PlayerPrefs.GetInt ("Rank_Score_To_Acheive") / 2 + 100;
 			// The slider shows progress from the current base target to the next threshold, as a
 			// percentage. For example, a base of 100 gives a next threshold of 250; a score of 175
 			// gives x = 75, y = 150 and 50%.
-			int x = temp8 - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
-			int y = temp7 - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
+			int x = rank_score_current - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
+			int y = rank_score_to_achieve - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
 			float sliderValue = ((float)x / (float)y) * 100f;
 			PlayerPrefs.SetFloat ("Slider_Value", sliderValue);
-			temp1=temp1+1;
+			total_games_played=total_games_played+1;
 			// The win percentage is rounded to one decimal place. For example, 3 wins in 7 games
 			// is 42.857, which is stored as 42.9.
-			float winPer=(((float)temp2/(float)temp1)*100);
+			float winPer=(((float)games_won/(float)total_games_played)*100);
 			winPer = (float) System.Math.Round(winPer, 1);
-			PlayerPrefs.SetInt("Rank_No",temp4);
-			PlayerPrefs.SetInt("Total_Games_Played",temp1);
-			PlayerPrefs.SetInt("Games_Won",temp2);
-			PlayerPrefs.SetInt("Games_Lost",temp3);
+			PlayerPrefs.SetInt("Rank_No",rank_no);
+			PlayerPrefs.SetInt("Total_Games_Played",total_games_played);
+			PlayerPrefs.SetInt("Games_Won",games_won);
+			PlayerPrefs.SetInt("Games_Lost",games_lost);
 			PlayerPrefs.SetInt("Coat_Won", 0);
 			PlayerPrefs.SetInt("Goon_Coat_Won", 0);
-			PlayerPrefs.SetString("Coins",temp5.ToString());
+			PlayerPrefs.SetString("Coins",coins.ToString());
 			PlayerPrefs.SetFloat ("Win_Percentage", winPer);
 			Debug.Log (winPer);
-			PlayerPrefs.SetString("Total_Coins_Won",temp6.ToString());
-			Debug.Log (temp6.ToString());
-			PlayerPrefs.SetInt ("Current_Rank_Scores", temp8);
-			Debug.Log (temp8);
+			PlayerPrefs.SetString("Total_Coins_Won",total_coins.ToString());
+			Debug.Log (total_coins.ToString());
+			PlayerPrefs.SetInt ("Current_Rank_Scores", rank_score_current);
+			Debug.Log (rank_score_current);
 		}
 	}
 }
