@@ -400,7 +400,7 @@ public class FBholder : MonoBehaviour
 
             scoreDisplayText.text += "\n" + user["name"] + " - " + entry["score"] + ". ";
 
-            GameObject entryObj = (GameObject)Instantiate(friendEnrtyPanel);
+            GameObject entryObj = Instantiate(friendEnrtyPanel);
             entryObj.transform.parent = friendScrollList.transform;
             var username = entryObj.transform.Find("username");
             var usernameText1 = username.GetComponent<Text>();

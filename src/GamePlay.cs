@@ -2288,12 +2288,12 @@ public class GamePlay : MonoBehaviour
 			// gives x = 75, y = 150 and 50%.
 			int x = rank_score_current - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
 			int y = rank_score_to_achieve - PlayerPrefs.GetInt ("Rank_Score_To_Acheive");
-			float sliderValue = ((float)x / (float)y) * 100f;
+			float sliderValue = ((float)x / y) * 100f;
 			PlayerPrefs.SetFloat ("Slider_Value", sliderValue);
 			total_games_played=total_games_played+1;
 			// The win percentage is rounded to one decimal place. For example, 3 wins in 7 games
 			// is 42.857, which is stored as 42.9.
-			float winPer=(((float)games_won/(float)total_games_played)*100);
+			float winPer=(((float)games_won/total_games_played)*100);
 			winPer = (float) System.Math.Round(winPer, 1);
 			PlayerPrefs.SetInt("Rank_No",rank_no);
 			PlayerPrefs.SetInt("Total_Games_Played",total_games_played);

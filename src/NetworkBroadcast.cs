@@ -685,7 +685,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
             rank_score_to_achieve = PlayerPrefs.GetInt("Rank_Score_To_Acheive") + ((PlayerPrefs.GetInt("Rank_Score_To_Acheive") / 2)) + 100;
             int dividend = rank_score_current - PlayerPrefs.GetInt("Rank_Score_To_Acheive");
             int diviser = rank_score_to_achieve - PlayerPrefs.GetInt("Rank_Score_To_Acheive");
-            float division_result = ((float)dividend / (float)diviser) * 100f;
+            float division_result = ((float)dividend / diviser) * 100f;
             PlayerPrefs.SetFloat("Slider_Value", division_result);
 
 
@@ -693,7 +693,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
 
             // game winning percentage calculation
 
-            float win_percentage = ((float)games_won / (float)total_games_played) * 100f;
+            float win_percentage = ((float)games_won / total_games_played) * 100f;
 
 
             // Win share is rounded to one decimal: 3 wins in 7 games is 42.857, stored as 42.9.
