@@ -9,7 +9,7 @@ public class CardChanging : MonoBehaviour
 {
 	public AudioClip tossSound;
     public AudioClip cardsDistribution;
-    private AudioSource zebra;
+    private AudioSource audioSource;
     public Sprite back;
     /// <summary>
     /// Static fields are shared by every instance and reset only in Start, so a reload of the scene
@@ -30,7 +30,7 @@ public class CardChanging : MonoBehaviour
         timer = 0;
         flag = false;
         count = 0;
-        zebra = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         control = 1;
         // One flag per deck position; a true entry means that slot's deal step has not fired yet.
         flags = new bool[52];
@@ -108,7 +108,7 @@ public class CardChanging : MonoBehaviour
                     Debug.Log(tossPlay[CardsLogic.num1] + " " + str);
                     // The flag1 parameter starts the toss clip; flag2 is used for dealing.
                     tossPlay[CardsLogic.num1].SetBool("flag1", true);
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
                 }
                 else if(CardsLogic.turn==2)
                 {
@@ -120,7 +120,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num1].enabled = true;
                     tossPlay[CardsLogic.num1].SetBool("flag1", true);
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
                 }
                 else if(CardsLogic.turn ==3)
                 {
@@ -132,7 +132,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num1].enabled = true;
                     tossPlay[CardsLogic.num1].SetBool("flag1", true);
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
                 }
                 else if(CardsLogic.turn ==4)
                 {
@@ -144,7 +144,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num1].enabled = true;
                     tossPlay[CardsLogic.num1].SetBool("flag1", true);
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
                 }
             }
         }
@@ -175,7 +175,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num[0]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num[0]].enabled = true;
                     tossPlay[CardsLogic.num[0]].SetBool("flag2", true);
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (timer > 0.3f && flags[1] == true)
@@ -191,7 +191,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num[1]].enabled = true;
                     tossPlay[CardsLogic.num[1]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num[1]].SetBool("flag2", true);
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (timer > 0.4f && flags[2] == true)
@@ -207,7 +207,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num[2]].enabled = true;
                     tossPlay[CardsLogic.num[2]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num[2]].SetBool("flag2", true);
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (timer > 0.5f && flags[3] == true)
@@ -223,7 +223,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num[3]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num[3]].enabled = true;
                     tossPlay[CardsLogic.num[3]].SetBool("flag2", true);
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 // A fifth card is dealt only while control is below 5.
@@ -241,7 +241,7 @@ public class CardChanging : MonoBehaviour
                     tossPlay[CardsLogic.num[4]].enabled = true;
                     tossPlay[CardsLogic.num[4]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogic.num[4]].SetBool("flag2", true);
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
             }
 

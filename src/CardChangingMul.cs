@@ -7,7 +7,7 @@ using System;
 /// instance shares it and it outlives a scene reload unless Start clears it.
 /// </summary>
 public class CardChangingMul : MonoBehaviour {
-    AudioSource zebra;
+    AudioSource audioSource;
     public Sprite back;
     public Animator[] c1;
     public static int control;
@@ -53,7 +53,7 @@ public class CardChangingMul : MonoBehaviour {
         CardChangingMul.timer = 0;
         CardChangingMul.flag = false;
         CardChangingMul.count = 0;
-        zebra = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         CardChangingMul.control = 1;
         // One entry per card, all starting true. A card's entry is set to false the first time its
         // deal step runs, so a later frame cannot deal that card again.
@@ -137,7 +137,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
                 }
                 else if (CardsLogicNetwork.turn == 2)
                 {
@@ -153,7 +153,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 3)
@@ -169,7 +169,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 4)
@@ -185,7 +185,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
             }
@@ -244,7 +244,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 2)
@@ -260,7 +260,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 3)
@@ -277,7 +277,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 4)
@@ -293,7 +293,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
             }
@@ -353,7 +353,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 2)
@@ -369,7 +369,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 3)
@@ -385,7 +385,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
                 else if (CardsLogicNetwork.turn == 4)
@@ -402,7 +402,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[index].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                 }
             }
@@ -478,7 +478,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                     photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
@@ -505,7 +505,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                     photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
@@ -526,7 +526,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                     string ss11 = t1.text;
                     t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
@@ -550,7 +550,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
-                    zebra.PlayOneShot(tossSound);
+                    audioSource.PlayOneShot(tossSound);
 
                     string ss11 = t1.text;
                     t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
@@ -598,7 +598,7 @@ public class CardChangingMul : MonoBehaviour {
                     // parameters have to exist in the loaded controllers.
                     tossPlay[CardsLogicNetwork.num[0]].SetBool("flag2", true);
 
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (CardChangingMul.timer > 0.3f && CardChangingMul.flags[1])
@@ -620,7 +620,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[CardsLogicNetwork.num[1]].runtimeAnimatorController = ravc;
                     tossPlay[CardsLogicNetwork.num[1]].SetBool("flag2", true);
 
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (CardChangingMul.timer > 0.4f && CardChangingMul.flags[2])
@@ -642,7 +642,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[CardsLogicNetwork.num[2]].runtimeAnimatorController = ravc;
                     tossPlay[CardsLogicNetwork.num[2]].SetBool("flag2", true);
 
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 if (CardChangingMul.timer > 0.5f && CardChangingMul.flags[3])
@@ -664,7 +664,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[CardsLogicNetwork.num[3]].enabled = true;
                     tossPlay[CardsLogicNetwork.num[3]].SetBool("flag2", true);
 
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
 
                 // The fifth card is dealt only while control is below 5.
@@ -687,7 +687,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[CardsLogicNetwork.num[4]].enabled = true;
                     tossPlay[CardsLogicNetwork.num[4]].SetBool("flag2", true);
 
-                    zebra.PlayOneShot(cardsDistribution);
+                    audioSource.PlayOneShot(cardsDistribution);
                 }
             }
         }
@@ -808,7 +808,7 @@ public class CardChangingMul : MonoBehaviour {
         tossPlay[cardNo].enabled = true;
         tossPlay[cardNo].SetBool("flag2", true);
 
-        zebra.PlayOneShot(cardsDistribution);
+        audioSource.PlayOneShot(cardsDistribution);
 
         // Advancing control last keeps every slot written in this call at the same index. control
         // therefore stays one ahead of the last filled slot.
@@ -837,7 +837,7 @@ public class CardChangingMul : MonoBehaviour {
         tossPlay[cardNo].enabled = true;
         tossPlay[cardNo].SetBool("flag2", true);
 
-        zebra.PlayOneShot(cardsDistribution);
+        audioSource.PlayOneShot(cardsDistribution);
         control++;
         
     }
@@ -861,7 +861,7 @@ public class CardChangingMul : MonoBehaviour {
         tossPlay[cardNo].enabled = true;
         tossPlay[cardNo].SetBool("flag2", true);
 
-        zebra.PlayOneShot(cardsDistribution);
+        audioSource.PlayOneShot(cardsDistribution);
         control++;
         
     }

@@ -15,7 +15,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class MyPlayer : MonoBehaviour,IPointerClickHandler {
     
-    public AudioSource zebra;
+    public AudioSource audioSource;
     public Transform parentToReturnTo;
 
     public GamePlay gamePlayObj;
@@ -365,8 +365,8 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                     Debug.Log(CardsLogic.p1.cards.Count);
                     this.transform.position = GamePlay.t.position;
 
-                    zebra = this.GetComponent<AudioSource>();
-                    zebra.PlayOneShot(gamePlayObj.playCard);
+                    audioSource = this.GetComponent<AudioSource>();
+                    audioSource.PlayOneShot(gamePlayObj.playCard);
 
 
                     PlayerPrefs.SetInt("FirstClick", 0);
@@ -458,8 +458,8 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
 
             this.transform.position = GamePlay.t.position;
 
-            zebra = this.GetComponent<AudioSource>();
-            zebra.PlayOneShot(gamePlayObj.playCard);
+            audioSource = this.GetComponent<AudioSource>();
+            audioSource.PlayOneShot(gamePlayObj.playCard);
 
 
             // FirstClick is set back to 0 so that the next click on any card only raises it.

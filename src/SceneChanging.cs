@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class SceneChanging : MonoBehaviour
 {
-	AudioSource zebra;
+	AudioSource audioSource;
 	public GameObject When_Logged_in;
 	public GameObject When_not_logged_in;
 	bool i_dont_know_what_is_this;
@@ -54,7 +54,7 @@ public class SceneChanging : MonoBehaviour
 	// Use this for initialization
 	public void Start ()
     { 
-		zebra = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 		Time.timeScale = 1;
 			if(profilePic)
 			{	
@@ -148,11 +148,11 @@ public class SceneChanging : MonoBehaviour
 
 	public void Options()
 	{
-		if(zebra.mute == false)
+		if(audioSource.mute == false)
 		{
 			Debug.Log("audio.mute == false");
 			PlayerPrefs.SetInt("audio", 1);
-			zebra.mute = true;
+			audioSource.mute = true;
 			soundButton.image.overrideSprite = soundOf;
 			
 		}
@@ -161,7 +161,7 @@ public class SceneChanging : MonoBehaviour
 		{
 			Debug.Log("audio.mute == true");
 
-			zebra.mute = false;
+			audioSource.mute = false;
 			
 			PlayerPrefs.SetInt("audio", 0);
 			soundButton.image.overrideSprite = soundOn;
