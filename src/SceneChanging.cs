@@ -8,7 +8,7 @@ public class SceneChanging : MonoBehaviour
 	AudioSource audioSource;
 	public GameObject When_Logged_in;
 	public GameObject When_not_logged_in;
-	bool i_dont_know_what_is_this;
+	bool loggedIn;
 
 	public GameObject Friends_Temp_popup, GameRooms_temp_popup;
 	public GameObject networkAlert;
@@ -71,7 +71,7 @@ public class SceneChanging : MonoBehaviour
 		 		Destroy(GameObject.Find ("FB_Username"));
 		}
 
-		if(i_dont_know_what_is_this)
+		if(loggedIn)
 		{	
 			networkAlert.SetActive(false);
 			When_not_logged_in.SetActive(false);
@@ -225,14 +225,14 @@ public class SceneChanging : MonoBehaviour
     public void Login_as_guest()
     {
         networkAlert.SetActive(false);
-        i_dont_know_what_is_this = true;
+        loggedIn = true;
         top_bar_popup.SetActive(true);
         When_not_logged_in.SetActive(false);
         When_Logged_in.SetActive(true);
     }
 	public void Login_with_facebook()
 	{
-        i_dont_know_what_is_this = true;
+        loggedIn = true;
         FB_popup.SetActive(true);
 		StartCoroutine (Popup_timer (true));
 	}
