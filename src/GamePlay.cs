@@ -1894,7 +1894,7 @@ public class GamePlay : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite the variable name, this returns the index of the highest-numbered card. It only
+	/// Returns the index of the highest-numbered card. It only
 	/// applies to a player who holds exactly one consecutive trick win and is still senior.
 	/// Otherwise it returns -1, and an empty hand also gives -1.
 	/// </summary>
@@ -1904,13 +1904,13 @@ public class GamePlay : MonoBehaviour
 		Debug.Log ("Is Player Senior " + p.isPlayerSenior);
 		if (p.consecutive_sir == 1 && p.isPlayerSenior) {
 			if (p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount != 0) {
-				int minRemvoal = p.cards [0].number;
+				int maxNumber = p.cards [0].number;
 				index = 0;
 				for (int i = 1; i < p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount; i++) {
-					Debug.Log (minRemvoal);
-					if (minRemvoal < p.cards [i].number) {
+					Debug.Log (maxNumber);
+					if (maxNumber < p.cards [i].number) {
 						index = i;
-						minRemvoal = p.cards [i].number;
+						maxNumber = p.cards [i].number;
 					}
 				}
 			}
@@ -1927,13 +1927,13 @@ public class GamePlay : MonoBehaviour
 		Debug.Log ("Is consecutive_sir " + p.consecutive_sir);
 		Debug.Log ("Is Player Senior " + p.isPlayerSenior);
 		if (p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount != 0) {
-			int minRemvoal = p.cards [0].number;
+			int minNumber = p.cards [0].number;
 			index = 0;
 			for (int i = 1; i < p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount; i++) {
-				Debug.Log ("Min" + minRemvoal);
-				if (minRemvoal > p.cards [i].number) {
+				Debug.Log ("Min" + minNumber);
+				if (minNumber > p.cards [i].number) {
 					index = i;
-					minRemvoal = p.cards [i].number;
+					minNumber = p.cards [i].number;
 				}
 			}
 		} 
@@ -1948,7 +1948,7 @@ public class GamePlay : MonoBehaviour
 		Debug.Log ("Is consecutive_sir " + p.consecutive_sir);
 		Debug.Log ("Is Player Senior " + p.isPlayerSenior);
 		if (p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount != 0) {
-			int minRemvoal = 0;
+			int minNumber = 0;
 			int startIndex = 0;
 
 			startIndex = 0;
@@ -1956,17 +1956,17 @@ public class GamePlay : MonoBehaviour
 				startIndex++;
 				if (startIndex == p.cards.Count) return check_smallest_card_without_rung (p);
 			}
-			minRemvoal = p.cards [startIndex].number;
+			minNumber = p.cards [startIndex].number;
 			Debug.Log (startIndex);
 			index = startIndex;
 			Debug.Log (index);
 			for (; startIndex < p.ClubCount + p.DiamondCount + p.HeartCount + p.SpadesCount; startIndex++) {
-				Debug.Log ("Min" + minRemvoal);
+				Debug.Log ("Min" + minNumber);
 				Debug.Log (rungSuit);
-				if (minRemvoal > p.cards [startIndex].number && rungSuit != p.cards [startIndex].suit) {
+				if (minNumber > p.cards [startIndex].number && rungSuit != p.cards [startIndex].suit) {
 					Debug.Log (index);
 					index = startIndex;
-					minRemvoal = p.cards [startIndex].number;
+					minNumber = p.cards [startIndex].number;
 				}
 			}
 		}
