@@ -137,8 +137,8 @@ public class ChangeParent : StateMachineBehaviour
                                 if (photonsview4.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
-                                    NetworkBroadcast NetworkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
-                                    Debug.Log(NetworkBroadcast.p1.cards.Count);
+                                    NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
+                                    Debug.Log(networkBroadcast.p1.cards.Count);
                                     // Arrays are sized 13, one hand each. The loop is bounded by
                                     // p1's count and indexes p2..p4 with the same i, so all four
                                     // lists must hold at least as many cards as p1 and at most 13.
@@ -146,12 +146,12 @@ public class ChangeParent : StateMachineBehaviour
                                     Card[] card2 = new Card[13];
                                     Card[] card3 = new Card[13];
                                     Card[] card4 = new Card[13];
-                                    for (int i = 0; i < NetworkBroadcast.p1.cards.Count; i++)
+                                    for (int i = 0; i < networkBroadcast.p1.cards.Count; i++)
                                     {
-                                        card1[i] = NetworkBroadcast.p1.cards[i];
-                                        card2[i] = NetworkBroadcast.p2.cards[i];
-                                        card3[i] = NetworkBroadcast.p3.cards[i];
-                                        card4[i] = NetworkBroadcast.p4.cards[i];
+                                        card1[i] = networkBroadcast.p1.cards[i];
+                                        card2[i] = networkBroadcast.p2.cards[i];
+                                        card3[i] = networkBroadcast.p3.cards[i];
+                                        card4[i] = networkBroadcast.p4.cards[i];
                                         Debug.Log(card4[0].number);
 
                                     }
@@ -214,18 +214,18 @@ public class ChangeParent : StateMachineBehaviour
                                 if (photonsview4.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
-                                    NetworkBroadcast NetworkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
-                                    Debug.Log(NetworkBroadcast.p1.cards.Count);
+                                    NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
+                                    Debug.Log(networkBroadcast.p1.cards.Count);
                                     Card[] card1 = new Card[13];
                                     Card[] card2 = new Card[13];
                                     Card[] card3 = new Card[13];
                                     Card[] card4 = new Card[13];
-                                    for (int i = 0; i < NetworkBroadcast.p1.cards.Count; i++)
+                                    for (int i = 0; i < networkBroadcast.p1.cards.Count; i++)
                                     {
-                                        card1[i] = NetworkBroadcast.p1.cards[i];
-                                        card2[i] = NetworkBroadcast.p2.cards[i];
-                                        card3[i] = NetworkBroadcast.p3.cards[i];
-                                        card4[i] = NetworkBroadcast.p4.cards[i];
+                                        card1[i] = networkBroadcast.p1.cards[i];
+                                        card2[i] = networkBroadcast.p2.cards[i];
+                                        card3[i] = networkBroadcast.p3.cards[i];
+                                        card4[i] = networkBroadcast.p4.cards[i];
                                         Debug.Log(card4[0].number);
 
                                     }
@@ -277,18 +277,18 @@ public class ChangeParent : StateMachineBehaviour
                                     // Reads p1.cards[0] before the count is known, so p1 must
                                     // already hold at least one card when this seat ends the deal.
                                     Debug.Log( GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().p1.cards[0].index);
-                                    NetworkBroadcast NetworkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
-                                    Debug.Log(NetworkBroadcast.p1.cards.Count);
+                                    NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
+                                    Debug.Log(networkBroadcast.p1.cards.Count);
                                     Card[] card1 = new Card[13];
                                     Card[] card2 = new Card[13];
                                     Card[] card3 = new Card[13];
                                     Card[] card4 = new Card[13];
-                                    for (int i = 0; i < NetworkBroadcast.p1.cards.Count; i++)
+                                    for (int i = 0; i < networkBroadcast.p1.cards.Count; i++)
                                     {
-                                        card1[i] = NetworkBroadcast.p1.cards[i];
-                                        card2[i] = NetworkBroadcast.p2.cards[i];
-                                        card3[i] = NetworkBroadcast.p3.cards[i];
-                                        card4[i] = NetworkBroadcast.p4.cards[i];
+                                        card1[i] = networkBroadcast.p1.cards[i];
+                                        card2[i] = networkBroadcast.p2.cards[i];
+                                        card3[i] = networkBroadcast.p3.cards[i];
+                                        card4[i] = networkBroadcast.p4.cards[i];
                                         Debug.Log(card4[0].number);
 
                                     }
@@ -341,18 +341,18 @@ public class ChangeParent : StateMachineBehaviour
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
                                     Debug.Log(GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().p1.cards[0].index);
-                                    NetworkBroadcast NetworkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
-                                    Debug.Log(NetworkBroadcast.p1.cards.Count);
+                                    NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
+                                    Debug.Log(networkBroadcast.p1.cards.Count);
                                     Card[] card1 = new Card[13];
                                     Card[] card2 = new Card[13];
                                     Card[] card3 = new Card[13];
                                     Card[] card4 = new Card[13];
-                                    for (int i = 0; i < NetworkBroadcast.p1.cards.Count; i++)
+                                    for (int i = 0; i < networkBroadcast.p1.cards.Count; i++)
                                     {
-                                        card1[i] = NetworkBroadcast.p1.cards[i];
-                                        card2[i] = NetworkBroadcast.p2.cards[i];
-                                        card3[i] = NetworkBroadcast.p3.cards[i];
-                                        card4[i] = NetworkBroadcast.p4.cards[i];
+                                        card1[i] = networkBroadcast.p1.cards[i];
+                                        card2[i] = networkBroadcast.p2.cards[i];
+                                        card3[i] = networkBroadcast.p3.cards[i];
+                                        card4[i] = networkBroadcast.p4.cards[i];
                                         Debug.Log(card4[0].number);
 
                                     }

@@ -120,8 +120,8 @@ public class ChangeParent1 : StateMachineBehaviour
                         CardChangingMul.cardIndexbuffer[CardChangingMul.bufferindex - 1] == 38 || CardChangingMul.cardIndexbuffer[CardChangingMul.bufferindex - 1] == 51)
                     {
                         Debug.Log(CardChangingMul.bufferindex);
-                        CardsLogicNetwork CardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
-                        CardsLogicNetwork.timerForPopup = 0f;
+                        CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+                        cardsLogicNetwork.timerForPopup = 0f;
                         // startPlayer is the seat before the current turn, wrapping so that turn 1
                         // gives 4. For example, turn 3 gives startPlayer 2.
                         CardsLogicNetwork.startPlayer = CardsLogicNetwork.turn - 1;

@@ -282,7 +282,7 @@ public class networking : Photon.PunBehaviour
        
         // An object named TurnHandler carrying CardsLogicNetwork must exist in the scene when the
         // room is joined.
-        CardsLogicNetwork prefab = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+        CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
         if (currentRoom.playerCount == 1)
         {
             // PhotonNetwork.Instantiate loads the prefab by name from Resources and creates it for
@@ -300,10 +300,10 @@ public class networking : Photon.PunBehaviour
 
                         // Slot 0 always shows the local player; slots 1 to 3 start at the default
                         // image until Update fills them from the other avatars.
-                        prefab.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
-                        prefab.profiles[1].sprite = defaultImg;
-                        prefab.profiles[2].sprite = defaultImg;
-                        prefab.profiles[3].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[1].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[2].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[3].sprite = defaultImg;
 
                         String name = PlayerPrefs.GetString("name1");
                         Debug.Log(PlayerPrefs.GetString("name1"));
@@ -339,7 +339,7 @@ public class networking : Photon.PunBehaviour
                     else
                     {
                         // When not logged in, only slot 0 is reset and no picture or name is sent.
-                        prefab.profiles[0].sprite = defaultImg; 
+                        cardsLogicNetwork.profiles[0].sprite = defaultImg; 
                     }
                 }
 
@@ -360,10 +360,10 @@ public class networking : Photon.PunBehaviour
                     if (FB.IsLoggedIn)
                     {
                         j2.GetComponent<photonsview>().fbPicAlreadySet = 1;
-                        prefab.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
-                        prefab.profiles[1].sprite = defaultImg;
-                        prefab.profiles[2].sprite = defaultImg;
-                        prefab.profiles[3].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[1].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[2].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[3].sprite = defaultImg;
 
                         Texture2D tempTexture = (Texture2D)GameObject.Find("ButtonGameObject1").GetComponent<GUITexture>().texture;
                         if (tempTexture != null)
@@ -393,7 +393,7 @@ public class networking : Photon.PunBehaviour
                     }
                     else
                     {
-                        prefab.profiles[0].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = defaultImg;
                     }
                 }
 
@@ -412,10 +412,10 @@ public class networking : Photon.PunBehaviour
                     {
                         j3.GetComponent<photonsview>().fbPicAlreadySet = 1;
 
-                        prefab.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
-                        prefab.profiles[1].sprite = defaultImg;
-                        prefab.profiles[2].sprite = defaultImg;
-                        prefab.profiles[3].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[1].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[2].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[3].sprite = defaultImg;
 
                         Texture2D tempTexture = (Texture2D)GameObject.Find("ButtonGameObject1").GetComponent<GUITexture>().texture;
                         if (tempTexture != null)
@@ -443,7 +443,7 @@ public class networking : Photon.PunBehaviour
                     }
                     else
                     {
-                        prefab.profiles[0].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = defaultImg;
                     }
                 }
 
@@ -464,10 +464,10 @@ public class networking : Photon.PunBehaviour
                     {
                         j4.GetComponent<photonsview>().fbPicAlreadySet = 1;
 
-                        prefab.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
-                        prefab.profiles[1].sprite = defaultImg;
-                        prefab.profiles[2].sprite = defaultImg;
-                        prefab.profiles[3].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = GameObject.Find("ButtonGameObject1").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[1].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[2].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[3].sprite = defaultImg;
 
                         Texture2D tempTexture = (Texture2D)GameObject.Find("ButtonGameObject1").GetComponent<GUITexture>().texture;
                         if (tempTexture != null)
@@ -495,7 +495,7 @@ public class networking : Photon.PunBehaviour
                     }
                     else
                     {
-                        prefab.profiles[0].sprite = defaultImg;
+                        cardsLogicNetwork.profiles[0].sprite = defaultImg;
                     }
                 }
 
@@ -552,56 +552,56 @@ public class networking : Photon.PunBehaviour
             // spawned in OnJoinedRoom.
             if (GameObject.Find("p2(Clone)") != null && GameObject.Find("p2(Clone)").GetComponent<PhotonView>().isMine)
             {
-                CardsLogicNetwork prefab = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+                CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
                 if (GameObject.Find("p3(Clone)") != null)
                 {
                     // Copies whatever sprite the other avatar's Image holds at this moment, so a
                     // picture shows up on the first frame after it is set.
-                    prefab.profiles[1].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[1].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p4(Clone)") != null)
                 {
-                    prefab.profiles[2].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[2].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p5(Clone)") != null)
                 {
-                    prefab.profiles[3].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[3].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
                 }
 
             }
 
             if (GameObject.Find("p3(Clone)") != null && GameObject.Find("p3(Clone)").GetComponent<PhotonView>().isMine)
             {
-                CardsLogicNetwork prefab = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+                CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
                 if (GameObject.Find("p4(Clone)") != null)
                 {
-                    prefab.profiles[1].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[1].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p5(Clone)") != null)
                 {
-                    prefab.profiles[2].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[2].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p2(Clone)") != null)
                 {
-                    prefab.profiles[3].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[3].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
                 }
 
             }
 
             if (GameObject.Find("p4(Clone)") != null && GameObject.Find("p4(Clone)").GetComponent<PhotonView>().isMine)
             {
-                CardsLogicNetwork prefab = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+                CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
                 if (GameObject.Find("p5(Clone)") != null)
                 {
-                    prefab.profiles[1].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[1].sprite = GameObject.Find("p5(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p2(Clone)") != null)
                 {
-                    prefab.profiles[2].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[2].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
                 }
                 if (GameObject.Find("p3(Clone)") != null)
                 {
-                    prefab.profiles[3].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
+                    cardsLogicNetwork.profiles[3].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
                 }
                 
             }
@@ -615,18 +615,18 @@ public class networking : Photon.PunBehaviour
                 if (GameObject.Find("p5(Clone)").GetComponent<PhotonView>().isMine)
                 {
 
-                    CardsLogicNetwork prefab = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
+                    CardsLogicNetwork cardsLogicNetwork = GameObject.Find("TurnHandler").GetComponent<CardsLogicNetwork>();
                     if (GameObject.Find("p2(Clone)") != null)
                     {
-                        prefab.profiles[1].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[1].sprite = GameObject.Find("p2(Clone)").GetComponent<Image>().sprite;
                     }
                     if (GameObject.Find("p3(Clone)") != null)
                     {
-                        prefab.profiles[2].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[2].sprite = GameObject.Find("p3(Clone)").GetComponent<Image>().sprite;
                     }
                     if (GameObject.Find("p4(Clone)") != null)
                     {
-                        prefab.profiles[3].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
+                        cardsLogicNetwork.profiles[3].sprite = GameObject.Find("p4(Clone)").GetComponent<Image>().sprite;
                     }
 
                 }
