@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The main menu's jobs through "MenuScene" as host/ builds it, played by name as a player would.
+    // The main menu through "MenuScene" as host/ builds it, played by name as a player would.
     public class MenuTests : IDisposable
     {
         readonly string prefs = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid() + ".json");

@@ -19,7 +19,7 @@ namespace Tests
         public static int Port;
 
         /// <summary>The game's HTTP clients read http_proxy once, at their first request: before any
-        /// test runs, it names the loopback port where SocialJobsTests start the stats server
+        /// test runs, it names the loopback port where SocialMenuTests start the stats server
         /// (requests made straight to loopback, as other tests make, go past it).</summary>
 #pragma warning disable CA2255
         [ModuleInitializer]
@@ -35,17 +35,17 @@ namespace Tests
         }
     }
 
-    // The social jobs through "MenuScene" as host/ builds it: sign-in, the name and picture
+    // The social features through "MenuScene" as host/ builds it: sign-in, the name and picture
     // into a game, sign-out, friends and invitations, scores, and the stats on the stats server
     // (started here on loopback; with none started nothing answers, as with no network).
-    public class SocialJobsTests : IDisposable
+    public class SocialMenuTests : IDisposable
     {
         readonly string prefs = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid() + ".json");
         readonly string log = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid() + ".log");
         readonly string db = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid() + ".db.json");
         WebApplication server;
 
-        public SocialJobsTests()
+        public SocialMenuTests()
         {
             Scenes.Setup();
             PlayerPrefs.path = prefs;
