@@ -130,11 +130,11 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 2;
                             int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
                             int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
-                            // On the fourth card, Whatever waits and then returns the lead to the
-                            // winner. The argument is the seat that just played.
+                            // On the fourth card, ReturnLeadToWinner waits and then returns the lead to
+                            // the winner. The argument is the seat that just played.
                             if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                             {
-                                StartCoroutine(Whatever(1));
+                                StartCoroutine(ReturnLeadToWinner(1));
                             }
                         // The senior flags are sent in seat order p1 to p4, so receivers can apply
                         // the same trick winner.
@@ -165,7 +165,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                             int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
                             if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                             {
-                                StartCoroutine(Whatever(2));
+                                StartCoroutine(ReturnLeadToWinner(2));
                             }
                         arr[0] = networkObj.p1.isPlayerSenior;
                         arr[1] = networkObj.p2.isPlayerSenior;
@@ -194,7 +194,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                             int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
                             if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                             {
-                                StartCoroutine(Whatever(3));
+                                StartCoroutine(ReturnLeadToWinner(3));
                             }
                         arr[0] = networkObj.p1.isPlayerSenior;
                         arr[1] = networkObj.p2.isPlayerSenior;
@@ -223,7 +223,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                             Debug.Log(turn);
                             if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                             {
-                                StartCoroutine(Whatever(4));
+                                StartCoroutine(ReturnLeadToWinner(4));
                             }
 
                         arr[0] = networkObj.p1.isPlayerSenior;
@@ -528,7 +528,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
                 if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                 {
-                    StartCoroutine(Whatever(1));
+                    StartCoroutine(ReturnLeadToWinner(1));
                 }
                 arr[0] = networkObj.p1.isPlayerSenior;
                 arr[1] = networkObj.p2.isPlayerSenior;
@@ -560,7 +560,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
                 if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                 {
-                    StartCoroutine(Whatever(2));
+                    StartCoroutine(ReturnLeadToWinner(2));
                 }
                 arr[0] = networkObj.p1.isPlayerSenior;
                 arr[1] = networkObj.p2.isPlayerSenior;
@@ -590,7 +590,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 int turn = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn;
                 if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                 {
-                    StartCoroutine(Whatever(3));
+                    StartCoroutine(ReturnLeadToWinner(3));
                 }
                 arr[0] = networkObj.p1.isPlayerSenior;
                 arr[1] = networkObj.p2.isPlayerSenior;
@@ -620,7 +620,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 Debug.Log(turn);
                 if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
                 {
-                    StartCoroutine(Whatever(4));
+                    StartCoroutine(ReturnLeadToWinner(4));
                 }
 
                 arr[0] = networkObj.p1.isPlayerSenior;
@@ -648,7 +648,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
     /// playertostart sets Player_To_Start and re-enables its hand. All clients then reset turn to
     /// 1.
     /// </summary>
-    IEnumerator Whatever(int playertostart)
+    IEnumerator ReturnLeadToWinner(int playertostart)
     {
         Debug.Log("Wait Plaease");
         yield return new WaitForSeconds(2f);
