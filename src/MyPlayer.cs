@@ -116,7 +116,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 if (networkObj.Player_To_Start == 1)
                 {
                     
-                    id = secondFunctionCall(ref networkObj.p1, id);
+                    id = ThrowCard(ref networkObj.p1, id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
                         photonsview obj = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
@@ -152,7 +152,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 }
                 else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 2)
                 {
-                   id = secondFunctionCall(ref networkObj.p2,id);
+                   id = ThrowCard(ref networkObj.p2,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
                         photonsview objj = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
@@ -181,7 +181,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 }
                 else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 3)
                 {
-                   id = secondFunctionCall(ref networkObj.p3,id);
+                   id = ThrowCard(ref networkObj.p3,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
                         photonsview objjj = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
@@ -209,7 +209,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 }
                 else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 4)
                 {
-                    id = secondFunctionCall(ref networkObj.p4,id);
+                    id = ThrowCard(ref networkObj.p4,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
                         photonsview obj1 = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
@@ -414,7 +414,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
     /// card had in the hand, not its card index. Callers reuse this value as the id they send over
     /// the network.
     /// </summary>
-    private int secondFunctionCall(ref Player p ,int cardIndex)
+    private int ThrowCard(ref Player p ,int cardIndex)
     {
         int i = 0;
       
@@ -515,7 +515,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
         if (networkObj.Player_To_Start == 1)
         {
 
-            id = secondFunctionCall(ref networkObj.p1, id);
+            id = ThrowCard(ref networkObj.p1, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
             photonsview obj = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
@@ -544,10 +544,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
         }
         else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 2)
         {
-            // Suit counts are recomputed before secondFunctionCall here. CheckSeniorOverNetwork
+            // Suit counts are recomputed before ThrowCard here. CheckSeniorOverNetwork
             // resets and recomputes them again when turn is above 1.
             networkObj.p2.suitCardCalculator();
-            id = secondFunctionCall(ref networkObj.p2, id);
+            id = ThrowCard(ref networkObj.p2, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
             photonsview objj = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
@@ -577,7 +577,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
         else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 3)
         {
             networkObj.p3.suitCardCalculator();
-            id = secondFunctionCall(ref networkObj.p3, id);
+            id = ThrowCard(ref networkObj.p3, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
             photonsview objjj = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
@@ -606,7 +606,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
         else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 4)
         {
             networkObj.p4.suitCardCalculator();
-            id = secondFunctionCall(ref networkObj.p4, id);
+            id = ThrowCard(ref networkObj.p4, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
             photonsview obj1 = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
