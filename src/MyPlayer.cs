@@ -238,14 +238,14 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 }
 
 
-                // Once a trick is complete, the next leader is taken from isSenior() and turn
+                // Once a trick is complete, the next leader is taken from seniorSeat() and turn
                 // restarts at 1.
                 NetworkBroadcast networkBroad = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
                 if (networkBroad.turn == 5)
                 {
                     networkBroad.nextStart = true;
 
-                    networkBroad.Player_To_Start = networkBroad.isSenior();
+                    networkBroad.Player_To_Start = networkBroad.seniorSeat();
                     networkBroad.turn = 1;
 
 
@@ -634,7 +634,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
 
         }
 
-            // Unlike a manual play, this path does not set nextStart or fetch isSenior(). It only
+            // Unlike a manual play, this path does not set nextStart or fetch seniorSeat(). It only
             // wraps turn back to 1.
             if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn == 5)
         {

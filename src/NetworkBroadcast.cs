@@ -1070,7 +1070,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
     /// Returns the seat number 1 to 3 of the first player flagged isPlayerSenior, checked in that
     /// order, and 4 in every other case, including when no player is flagged.
     /// </summary>
-    public int isSenior()
+    public int seniorSeat()
     {
         if (p1.isPlayerSenior) { 
            return 1;

@@ -612,7 +612,7 @@ public class photonsview : Photon.MonoBehaviour {
 		nbc.nextStart = false;
 		if (realTurn == 5) {
 			nbc.nextStart = true;
-			playerToStart = nbc.isSenior ();
+			playerToStart = nbc.seniorSeat ();
 			realTurn = 1;
 
 		}
