@@ -11,13 +11,13 @@ public class CardThrown : StateMachineBehaviour
 		Debug.Log(stateMachine);
 
 		if(FlipAnimation.isMultiPlayer == false) {
-			stateMachine.total_trick_count_321 = stateMachine.total_trick_count;
+			stateMachine.total_trick_count_at_sur = stateMachine.total_trick_count;
 		}
 		else {
 			// In multiplayer the counts live on the spawned player object, so an object named
 			// p2(Clone) must exist.
 			NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
-			networkBroadcast.total_trick_count_321 = networkBroadcast.total_trick_count;
+			networkBroadcast.total_trick_count_at_sur = networkBroadcast.total_trick_count;
 		}
 		stateMachine.SetCardAtPosition ();
 	}

@@ -25,7 +25,7 @@ public class GamePlay : MonoBehaviour
 	public int trick_count_won;
 	// Count the number of tricks brow in a round
 
-	public int total_trick_count_321;
+	public int total_trick_count_at_sur;
 	// Equals to total tricks when Sur is thrown
 
 	private float timer = 0.0f;
@@ -128,7 +128,7 @@ public class GamePlay : MonoBehaviour
 		pauseOrEnd.text = "Paused";
 		// The screen is kept awake while a game runs.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
-		total_trick_count_321 = 0;
+		total_trick_count_at_sur = 0;
 		timertext.text=string.Empty;
 		for(int i = 0; i < timersSlider.Length; i++) {
 			timersSlider[i].transform.gameObject.SetActive(false);
@@ -923,7 +923,7 @@ public class GamePlay : MonoBehaviour
 				firstTimeEntered = 1;
 			}
 			surController = false;
-			total_trick_count_321 = total_trick_count;
+			total_trick_count_at_sur = total_trick_count;
 			StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 		} else if(CardsLogic.p3.consecutive_sir == 1  && surController || consectiveP3 && surController){
 
@@ -932,7 +932,7 @@ public class GamePlay : MonoBehaviour
 				firstTimeEntered = 1;
 			}
 			surController = false;
-			total_trick_count_321 = total_trick_count;
+			total_trick_count_at_sur = total_trick_count;
 			StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
 		} else if(CardsLogic.p2.consecutive_sir == 1  && surController || consectiveP2 && surController){
@@ -942,7 +942,7 @@ public class GamePlay : MonoBehaviour
 				firstTimeEntered = 1;
 			}
 			surController = false;
-			total_trick_count_321 = total_trick_count;
+			total_trick_count_at_sur = total_trick_count;
 			StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
 		} else if(CardsLogic.p1.consecutive_sir == 1 && surController || consectiveP1 && surController){
@@ -952,7 +952,7 @@ public class GamePlay : MonoBehaviour
 				firstTimeEntered = 1;
 			}
 			surController = false;
-			total_trick_count_321 = total_trick_count;
+			total_trick_count_at_sur = total_trick_count;
 			StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 		}
 	}

@@ -49,10 +49,11 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
     /// </summary>
     public int total_trick_count = 0;
     /// <summary>
-    /// trick_count_won counts finished tricks not yet credited to any player; total_trick_count_321
-    /// receives a copy of total_trick_count whenever animateSur starts a gather.
+    /// trick_count_won counts finished tricks not yet credited to any player;
+    /// total_trick_count_at_sur receives a copy of total_trick_count whenever animateSur starts a
+    /// gather.
     /// </summary>
-    public int trick_count_won = 0, total_trick_count_321=0;
+    public int trick_count_won = 0, total_trick_count_at_sur=0;
     /// <summary>
     /// Number of pending tricks SecondSur and SecondSur1 will animate; FirstSurPange copies
     /// trick_count_won into it before it may be zeroed, and both methods reset it to 0.
@@ -138,7 +139,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
         trick_count_won = 0;
         // trick_count_won was zeroed just above, so the pending animation count also starts at 0.
         total_trick_count_temp = trick_count_won;
-        total_trick_count_321 = 0;
+        total_trick_count_at_sur = 0;
 		 
 		 allow = 0;
 		 // Stops the countdown until a hand is unlocked.
@@ -1026,7 +1027,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
                 firstTimeEntered = 1;
             }
             // Keeps the trick count at the moment this gather started.
-            total_trick_count_321 = total_trick_count;
+            total_trick_count_at_sur = total_trick_count;
             StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
         }
@@ -1037,7 +1038,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
                 p3.consecutive_sir = 0;
                 firstTimeEntered = 1;
             }
-            total_trick_count_321 = total_trick_count;
+            total_trick_count_at_sur = total_trick_count;
             StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
         }
@@ -1048,7 +1049,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
                 p2.consecutive_sir = 0;
                 firstTimeEntered = 1;
             }
-            total_trick_count_321 = total_trick_count;
+            total_trick_count_at_sur = total_trick_count;
             StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
         }
@@ -1059,7 +1060,7 @@ public class NetworkBroadcast : Photon.MonoBehaviour {
                 p1.consecutive_sir = 0;
                 firstTimeEntered = 1;
             }
-            total_trick_count_321 = total_trick_count;
+            total_trick_count_at_sur = total_trick_count;
             StartCoroutine(FirstSur(GameObject.Find("Tabletop").transform));
 
         }
