@@ -21,19 +21,19 @@ public class SurStopper : StateMachineBehaviour {
             Debug.Log("Animator : " + animator.name);
             // Every seat reads and writes the same NetworkBroadcast component on p2(Clone), so
             // that object must exist whenever this state is entered.
-            NetworkBroadcast temp = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
+            NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
 
 
-            Debug.Log("consectiveP4 " + temp.consectiveP4);
-            Debug.Log("consectiveP3 " + temp.consectiveP3);
-            Debug.Log("consectiveP2 " + temp.consectiveP2);
-            Debug.Log("consectiveP1 " + temp.consectiveP1);
+            Debug.Log("consectiveP4 " + networkBroadcast.consectiveP4);
+            Debug.Log("consectiveP3 " + networkBroadcast.consectiveP3);
+            Debug.Log("consectiveP2 " + networkBroadcast.consectiveP2);
+            Debug.Log("consectiveP1 " + networkBroadcast.consectiveP1);
 
 
             // The else-if chain runs only the first matching player, checked from P1 to P4, even
             // when several flags are set. The second test also fires on the last trick when that
             // player's consecutive_sir is exactly 1.
-            if (temp.consectiveP1 == true || (temp.total_trick_count == 13 && temp.p1.consecutive_sir == 1))
+            if (networkBroadcast.consectiveP1 == true || (networkBroadcast.total_trick_count == 13 && networkBroadcast.p1.consecutive_sir == 1))
             {
 
                 // The local seat is the clone whose PhotonView isMine. For P1 and P3, the left and
@@ -43,114 +43,114 @@ public class SurStopper : StateMachineBehaviour {
                 if (GameObject.Find("p2(Clone)").GetComponent<PhotonView>().isMine) // left player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p3(Clone)").GetComponent<PhotonView>().isMine) // bottom player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p4(Clone)").GetComponent<PhotonView>().isMine) // right player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p5(Clone)").GetComponent<PhotonView>().isMine) // top player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
 
                 // Clearing only this player's flag keeps the same sequence from firing again on
                 // the next entry; the other flags stay as they are.
-                temp.consectiveP1 = false;
+                networkBroadcast.consectiveP1 = false;
             }
 
-            else if (temp.consectiveP2 == true || (temp.total_trick_count == 13 && temp.p2.consecutive_sir == 1))
+            else if (networkBroadcast.consectiveP2 == true || (networkBroadcast.total_trick_count == 13 && networkBroadcast.p2.consecutive_sir == 1))
             {
 
                 if (GameObject.Find("p2(Clone)").GetComponent<PhotonView>().isMine) // left player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p3(Clone)").GetComponent<PhotonView>().isMine) // bottom player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p4(Clone)").GetComponent<PhotonView>().isMine) // right player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p5(Clone)").GetComponent<PhotonView>().isMine) // top player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
-                temp.consectiveP2 = false;
+                networkBroadcast.consectiveP2 = false;
             }
 
-            else if (temp.consectiveP3 == true || (temp.total_trick_count == 13 && temp.p3.consecutive_sir == 1))
+            else if (networkBroadcast.consectiveP3 == true || (networkBroadcast.total_trick_count == 13 && networkBroadcast.p3.consecutive_sir == 1))
             {
 
                 if (GameObject.Find("p2(Clone)").GetComponent<PhotonView>().isMine) // left player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p3(Clone)").GetComponent<PhotonView>().isMine) // bottom player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p4(Clone)").GetComponent<PhotonView>().isMine) // right player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p5(Clone)").GetComponent<PhotonView>().isMine) // top player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
-                temp.consectiveP3 = false;
+                networkBroadcast.consectiveP3 = false;
             }
 
-            else if (temp.consectiveP4 == true || (temp.total_trick_count == 13 && temp.p4.consecutive_sir == 1))
+            else if (networkBroadcast.consectiveP4 == true || (networkBroadcast.total_trick_count == 13 && networkBroadcast.p4.consecutive_sir == 1))
             {
 
                 if (GameObject.Find("p2(Clone)").GetComponent<PhotonView>().isMine) // left player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p3(Clone)").GetComponent<PhotonView>().isMine) // bottom player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
                 else if (GameObject.Find("p4(Clone)").GetComponent<PhotonView>().isMine) // right player
                 {
 
-                    temp.SecondSur(1);
+                    networkBroadcast.SecondSur(1);
                 }
                 else if (GameObject.Find("p5(Clone)").GetComponent<PhotonView>().isMine) // top player
                 {
 
-                    temp.SecondSur1(1);
+                    networkBroadcast.SecondSur1(1);
                 }
-                temp.consectiveP4 = false;
+                networkBroadcast.consectiveP4 = false;
             }
 
-            Debug.Log(temp.total_trick_count);
+            Debug.Log(networkBroadcast.total_trick_count);
 
             // This runs whether or not a player branch fired, so reaching thirteen tricks alone
             // marks the game won.
-            if (temp.total_trick_count == 13)
+            if (networkBroadcast.total_trick_count == 13)
             {
-                temp.wonTheGame = true;
+                networkBroadcast.wonTheGame = true;
             }
         }
         else
@@ -158,50 +158,50 @@ public class SurStopper : StateMachineBehaviour {
             Debug.Log("Animator : " + animator.name);
             // Single-player reads trick state from GamePlay on TurnHandler and per-player counters
             // from the static CardsLogic players.
-            GamePlay temp = GameObject.Find("TurnHandler").GetComponent<GamePlay>();
+            GamePlay gamePlay = GameObject.Find("TurnHandler").GetComponent<GamePlay>();
 
 
-            Debug.Log("consectiveP4 " + temp.consectiveP4);
-            Debug.Log("consectiveP3 " + temp.consectiveP3);
-            Debug.Log("consectiveP2 " + temp.consectiveP2);
-            Debug.Log("consectiveP1 " + temp.consectiveP1);
+            Debug.Log("consectiveP4 " + gamePlay.consectiveP4);
+            Debug.Log("consectiveP3 " + gamePlay.consectiveP3);
+            Debug.Log("consectiveP2 " + gamePlay.consectiveP2);
+            Debug.Log("consectiveP1 " + gamePlay.consectiveP1);
 
 
-            if (temp.consectiveP1 == true || (temp.total_trick_count == 13 && CardsLogic.p1.consecutive_sir == 1))
+            if (gamePlay.consectiveP1 == true || (gamePlay.total_trick_count == 13 && CardsLogic.p1.consecutive_sir == 1))
             {
 
                 // With no seat checks, P1 and P3 always use SecondSur1 and P2 and P4 use
                 // SecondSur, the same as the left and right seats in multiplayer.
-                temp.SecondSur1();
-                temp.consectiveP1 = false;
+                gamePlay.SecondSur1();
+                gamePlay.consectiveP1 = false;
             }
 
-            else if (temp.consectiveP2 == true || (temp.total_trick_count == 13 && CardsLogic.p2.consecutive_sir == 1))
+            else if (gamePlay.consectiveP2 == true || (gamePlay.total_trick_count == 13 && CardsLogic.p2.consecutive_sir == 1))
             {
 
-                temp.SecondSur();
-                temp.consectiveP2 = false;
+                gamePlay.SecondSur();
+                gamePlay.consectiveP2 = false;
             }
 
-            else if (temp.consectiveP3 == true || (temp.total_trick_count == 13 && CardsLogic.p3.consecutive_sir == 1))
+            else if (gamePlay.consectiveP3 == true || (gamePlay.total_trick_count == 13 && CardsLogic.p3.consecutive_sir == 1))
             {
 
-                temp.SecondSur1();
-                temp.consectiveP3 = false;
+                gamePlay.SecondSur1();
+                gamePlay.consectiveP3 = false;
             }
 
-            else if (temp.consectiveP4 == true || (temp.total_trick_count == 13 && CardsLogic.p4.consecutive_sir == 1))
+            else if (gamePlay.consectiveP4 == true || (gamePlay.total_trick_count == 13 && CardsLogic.p4.consecutive_sir == 1))
             {
 
-                temp.SecondSur();
-                temp.consectiveP4 = false;
+                gamePlay.SecondSur();
+                gamePlay.consectiveP4 = false;
             }
 
-            Debug.Log(temp.total_trick_count);
+            Debug.Log(gamePlay.total_trick_count);
 
-            if (temp.total_trick_count == 13)
+            if (gamePlay.total_trick_count == 13)
             {
-                temp.wonTheGame = true;
+                gamePlay.wonTheGame = true;
             }
         }
     }
