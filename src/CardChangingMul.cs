@@ -480,15 +480,15 @@ public class CardChangingMul : MonoBehaviour {
 
                     audioSource.PlayOneShot(tossSound);
 
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
                     // Only the client that owns this PhotonView sends the RPC. This stops every
                     // client from re-broadcasting the same toss.
-                    if (photonsview4.photonView.isMine)
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
                         object[] parameters = new object[] { CardsLogicNetwork.num1 };
-                        photonsview4.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
+                        seatView.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
                     }
                 }
                 else if (CardsLogicNetwork.turn == 2)
@@ -507,13 +507,13 @@ public class CardChangingMul : MonoBehaviour {
 
                     audioSource.PlayOneShot(tossSound);
 
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
                         object[] parameters = new object[] { CardsLogicNetwork.num1 };
-                        photonsview4.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
+                        seatView.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
                     }
                 }
                 else if (CardsLogicNetwork.turn == 3)
@@ -531,13 +531,13 @@ public class CardChangingMul : MonoBehaviour {
                     string ss11 = t1.text;
                     t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
 
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
                         object[] parameters = new object[] { CardsLogicNetwork.num1 };
-                        photonsview4.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
+                        seatView.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
                     }
                 }
                 else if (CardsLogicNetwork.turn == 4)
@@ -555,13 +555,13 @@ public class CardChangingMul : MonoBehaviour {
                     string ss11 = t1.text;
                     t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
 
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
                         object[] parameters = new object[] { CardsLogicNetwork.num1 };
-                        photonsview4.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
+                        seatView.photonView.RPC("othersToss", PhotonTargets.Others, parameters);
                     }
                 }
 
@@ -576,14 +576,14 @@ public class CardChangingMul : MonoBehaviour {
             {
                 if (CardChangingMul.timer > 0.2f && CardChangingMul.flags[0])
                 {
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
                         // The first card goes to PhotonTargets.Others, while the following cards
                         // use OthersBuffered.
-                        photonsview4.photonView.RPC("DistributeCards", PhotonTargets.Others, CardsLogicNetwork.num[0], CardsLogicNetwork.turn);
+                        seatView.photonView.RPC("DistributeCards", PhotonTargets.Others, CardsLogicNetwork.num[0], CardsLogicNetwork.turn);
                     }
                     Debug.Log(CardsLogicNetwork.num[0] + " sasa");
                     CardChangingMul.flags[0] = false;
@@ -603,12 +603,12 @@ public class CardChangingMul : MonoBehaviour {
 
                 if (CardChangingMul.timer > 0.3f && CardChangingMul.flags[1])
                 {
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
-                        photonsview4.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[1], CardsLogicNetwork.turn);
+                        seatView.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[1], CardsLogicNetwork.turn);
                     }
                     Debug.Log(CardsLogicNetwork.num[1] + " sasa");
                     CardChangingMul.flags[1] = false;
@@ -625,12 +625,12 @@ public class CardChangingMul : MonoBehaviour {
 
                 if (CardChangingMul.timer > 0.4f && CardChangingMul.flags[2])
                 {
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
-                        photonsview4.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[2], CardsLogicNetwork.turn);
+                        seatView.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[2], CardsLogicNetwork.turn);
                     }
                     Debug.Log(CardsLogicNetwork.num[2] + " sasa");
                     CardChangingMul.flags[2] = false;
@@ -647,12 +647,12 @@ public class CardChangingMul : MonoBehaviour {
 
                 if (CardChangingMul.timer > 0.5f && CardChangingMul.flags[3])
                 {
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
-                        photonsview4.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[3], CardsLogicNetwork.turn);
+                        seatView.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[3], CardsLogicNetwork.turn);
                     }
                     Debug.Log(CardsLogicNetwork.num[3] + " sasa");
                     CardChangingMul.flags[3] = false;
@@ -670,12 +670,12 @@ public class CardChangingMul : MonoBehaviour {
                 // The fifth card is dealt only while control is below 5.
                 if (CardChangingMul.control < 5 && CardChangingMul.timer > 0.6f && CardChangingMul.flags[4])
                 {
-                    photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                    photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                    if (photonsview4.photonView.isMine)
+                    photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                    seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                    if (seatView.photonView.isMine)
                     {
                         Debug.Log("photonsview4.photonView.isMine");
-                        photonsview4.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[4], CardsLogicNetwork.turn);
+                        seatView.photonView.RPC("DistributeCards", PhotonTargets.OthersBuffered, CardsLogicNetwork.num[4], CardsLogicNetwork.turn);
                     }
                     Debug.Log(CardsLogicNetwork.num[4] + " sasa");
                     CardChangingMul.flags[4] = false;

@@ -650,12 +650,12 @@ public class CardsLogicNetwork : MonoBehaviour
             if (startPlayer != 1)
             {
                 Debug.Log("Nhe");
-                photonsview photonsview4 = (GameObject.Find("p2(Clone)")).GetComponent<photonsview>();
-                photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
+                photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                seatView.photonViewe = seatView.GetComponent<PhotonView>();
                 Debug.Log(startPlayer);
-                if (photonsview4.photonView.isMine)
+                if (seatView.photonView.isMine)
                 {
-                    photonsview4.photonView.RPC("RungSelector", PhotonTargets.Others, rungCards, startPlayer);
+                    seatView.photonView.RPC("RungSelector", PhotonTargets.Others, rungCards, startPlayer);
                 }
             }
             else
@@ -866,12 +866,12 @@ public class CardsLogicNetwork : MonoBehaviour
                 r.offsetMin = new Vector2(t2.offsetMin.x, t2.offsetMin.y);
                 r.offsetMax = new Vector2(t2.offsetMax.x, t2.offsetMax.y);
 
-				photonsview photonsview4 = (GameObject.Find("p2(Clone)")).GetComponent<photonsview>();
-				photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
+				photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+				seatView.photonViewe = seatView.GetComponent<PhotonView>();
 				Debug.Log("photonsview4.photonView.isMine");
 				// This is sent once for each card that was marked, so the other clients undo the
 				// same cards through resets.
-				photonsview4.photonView.RPC("resetCards", PhotonTargets.Others, suitv, i);
+				seatView.photonView.RPC("resetCards", PhotonTargets.Others, suitv, i);
             }
         }
         yield return null;
@@ -886,25 +886,25 @@ public class CardsLogicNetwork : MonoBehaviour
         Debug.Log(value);
         if (GameObject.Find ("p2(Clone)").GetComponent<PhotonView> ().isMine) {
 			playAgainImages[0].SetActive(true);
-			photonsview photonsview4 = (GameObject.Find("p2(Clone)")).GetComponent<photonsview>();
-			photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-			photonsview4.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 1);
+			photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+			seatView.photonViewe = seatView.GetComponent<PhotonView>();
+			seatView.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 1);
 	    }
 	    else if (GameObject.Find ("p3(Clone)").GetComponent<PhotonView> ().isMine) {
 			playAgainImages[0].SetActive(true);
-			photonsview photonsview4 = (GameObject.Find("p3(Clone)")).GetComponent<photonsview>();
-			photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-			photonsview4.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 2);
+			photonsview seatView = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
+			seatView.photonViewe = seatView.GetComponent<PhotonView>();
+			seatView.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 2);
 		} else if (GameObject.Find ("p4(Clone)").GetComponent<PhotonView> ().isMine) {
 			playAgainImages[0].SetActive(true);
-			photonsview photonsview4 = (GameObject.Find("p4(Clone)")).GetComponent<photonsview>();
-			photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-			photonsview4.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 3);
+			photonsview seatView = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
+			seatView.photonViewe = seatView.GetComponent<PhotonView>();
+			seatView.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 3);
 		} else if (GameObject.Find ("p5(Clone)").GetComponent<PhotonView> ().isMine) {
 			playAgainImages[0].SetActive(true);
-			photonsview photonsview4 = (GameObject.Find("p5(Clone)")).GetComponent<photonsview>();
-			photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-			photonsview4.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 4);
+			photonsview seatView = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
+			seatView.photonViewe = seatView.GetComponent<PhotonView>();
+			seatView.photonView.RPC("playagain", PhotonTargets.OthersBuffered, 4);
 		}
 
         // The level is reloaded only when value reaches 4 on this client. The four player objects

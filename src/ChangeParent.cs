@@ -129,12 +129,12 @@ public class ChangeParent : StateMachineBehaviour
 
 
 
-                                photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                                photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                                 // The PhotonView is fetched and stored before isMine is read, so
                                 // only the client that owns this view broadcasts and the hands are
                                 // not sent more than once.
-                                photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                                if (photonsview4.photonView.isMine)
+                                seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                                if (seatView.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
                                     NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
@@ -158,7 +158,7 @@ public class ChangeParent : StateMachineBehaviour
                                     // The Card[] arrays travel as RPC parameters, so Card must be
                                     // serializable by Photon. PhotonTargets.Others excludes the
                                     // sender, which already holds the hands.
-                                    photonsview4.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others,card1,card2,card3,card4);
+                                    seatView.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others,card1,card2,card3,card4);
                                 }
                                 GamePlay.gameStart = true;
                             }
@@ -209,9 +209,9 @@ public class ChangeParent : StateMachineBehaviour
                             // same comparison, and the result is the same.
                             if (CardChangingMul.control == 13)
                             {
-                                photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                                photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                                if (photonsview4.photonView.isMine)
+                                photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                                seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                                if (seatView.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
                                     NetworkBroadcast networkBroadcast = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>();
@@ -229,7 +229,7 @@ public class ChangeParent : StateMachineBehaviour
                                         Debug.Log(card4[0].number);
 
                                     }
-                                    photonsview4.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
+                                    seatView.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
                                 }
                                 GamePlay.gameStart = true;
                             }
@@ -269,9 +269,9 @@ public class ChangeParent : StateMachineBehaviour
 
                             if (CardChangingMul.control == 13)
                             {
-                                photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                                photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                                if (photonsview4.photonView.isMine)
+                                photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                                seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                                if (seatView.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
                                     // Reads p1.cards[0] before the count is known, so p1 must
@@ -292,7 +292,7 @@ public class ChangeParent : StateMachineBehaviour
                                         Debug.Log(card4[0].number);
 
                                     }
-                                    photonsview4.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
+                                    seatView.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
                                 }
                                 GamePlay.gameStart = true;
                             }
@@ -335,9 +335,9 @@ public class ChangeParent : StateMachineBehaviour
 
                             if (CardChangingMul.control == 13)
                             {
-                                photonsview photonsview4 = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                                photonsview4.photonViewe = photonsview4.GetComponent<PhotonView>();
-                                if (photonsview4.photonView.isMine)
+                                photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                                seatView.photonViewe = seatView.GetComponent<PhotonView>();
+                                if (seatView.photonView.isMine)
                                 {
                                     Debug.Log("photonsview4.photonView.isMine");
                                     Debug.Log(GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().p1.cards[0].index);
@@ -356,7 +356,7 @@ public class ChangeParent : StateMachineBehaviour
                                         Debug.Log(card4[0].number);
 
                                     }
-                                    photonsview4.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
+                                    seatView.photonView.RPC("NetworkBroadcasting", PhotonTargets.Others, card1, card2, card3, card4);
                                 }
                                 GamePlay.gameStart = true;
                             }

@@ -18,29 +18,29 @@ public class StopSorting : StateMachineBehaviour
 			// Player_To_Start values 1 to 4 map to objects p2 to p5; any other value releases
 			// nothing.
 			if (networkBroadcastScript.Player_To_Start == 1) {
-				photonsview photonsView3 = GameObject.Find ("p2(Clone)").GetComponent<photonsview> ();
-				photonsView3.photonViewe = photonsView3.GetComponent<PhotonView> ();
+				photonsview seatView = GameObject.Find ("p2(Clone)").GetComponent<photonsview> ();
+				seatView.photonViewe = seatView.GetComponent<PhotonView> ();
 				// Only the client that owns the starting player's view unlocks input, so every
 				// other client stays locked.
-				if (photonsView3.photonView.isMine) {
+				if (seatView.photonView.isMine) {
 					NetworkBroadcast.clicked = false;
 				}
 			} else if (networkBroadcastScript.Player_To_Start == 2) {
-				photonsview photonsView3 = GameObject.Find ("p3(Clone)").GetComponent<photonsview> ();
-				photonsView3.photonViewe = photonsView3.GetComponent<PhotonView> ();
-				if (photonsView3.photonView.isMine) {
+				photonsview seatView = GameObject.Find ("p3(Clone)").GetComponent<photonsview> ();
+				seatView.photonViewe = seatView.GetComponent<PhotonView> ();
+				if (seatView.photonView.isMine) {
 					NetworkBroadcast.clicked = false;
 				}
 			} else if (networkBroadcastScript.Player_To_Start == 3) {
-				photonsview photonsView3 = GameObject.Find ("p4(Clone)").GetComponent<photonsview> ();
-				photonsView3.photonViewe = photonsView3.GetComponent<PhotonView> ();
-				if (photonsView3.photonView.isMine) {
+				photonsview seatView = GameObject.Find ("p4(Clone)").GetComponent<photonsview> ();
+				seatView.photonViewe = seatView.GetComponent<PhotonView> ();
+				if (seatView.photonView.isMine) {
 					NetworkBroadcast.clicked = false;
 				}
 			} else if (networkBroadcastScript.Player_To_Start == 4) {
-				photonsview photonsView3 = GameObject.Find ("p5(Clone)").GetComponent<photonsview> ();
-				photonsView3.photonViewe = photonsView3.GetComponent<PhotonView> ();
-				if (photonsView3.photonView.isMine) {
+				photonsview seatView = GameObject.Find ("p5(Clone)").GetComponent<photonsview> ();
+				seatView.photonViewe = seatView.GetComponent<PhotonView> ();
+				if (seatView.photonView.isMine) {
 					NetworkBroadcast.clicked = false;
 				}
 			}
