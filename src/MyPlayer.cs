@@ -119,13 +119,13 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                     id = ThrowCard(ref networkObj.p1, id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-                        photonsview obj = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-                        obj.photonViewe = obj.GetComponent<PhotonView>();
+                        photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+                        seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
                         // Only the client owning that view runs this block, so the state change
                         // and the RPC happen once. On other clients Player_To_Start is left
                         // unchanged here, and the RPC is relied on to advance it.
-                        if (obj.photonView.isMine)
+                        if (seatView.photonView.isMine)
                         {
                             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 2;
                             int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -145,7 +145,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
 
                         Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
                         Debug.Log("photonsview4.photonView.isMine");
-                            obj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p2", id, this.name, start, turn,arr);
+                            seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p2", id, this.name, start, turn,arr);
 
 
                         }
@@ -155,10 +155,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                    id = ThrowCard(ref networkObj.p2,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-                        photonsview objj = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
-                        objj.photonViewe = objj.GetComponent<PhotonView>();
+                        photonsview seatView = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
+                        seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-                        if (objj.photonView.isMine)
+                        if (seatView.photonView.isMine)
                         {
                             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 3;
                             int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -175,7 +175,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                         Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
 
                         Debug.Log("photonsview4.photonView.isMine");
-                            objj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p3", id, this.name, start, turn, arr);
+                            seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p3", id, this.name, start, turn, arr);
 
                         }
                 }
@@ -184,10 +184,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                    id = ThrowCard(ref networkObj.p3,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-                        photonsview objjj = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
-                        objjj.photonViewe = objjj.GetComponent<PhotonView>();
+                        photonsview seatView = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
+                        seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-                        if (objjj.photonView.isMine)
+                        if (seatView.photonView.isMine)
                         {
                             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 4;
                             int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -204,7 +204,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                         Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
 
                         Debug.Log("photonsview4.photonView.isMine");
-                            objjj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p4", id, this.name, start, turn, arr);
+                            seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p4", id, this.name, start, turn, arr);
                         }
                 }
                 else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 4)
@@ -212,10 +212,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                     id = ThrowCard(ref networkObj.p4,id);
                         Debug.Log("cardIndex   " + id);
                         GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-                        photonsview obj1 = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
-                        obj1.photonViewe = obj1.GetComponent<PhotonView>();
+                        photonsview seatView = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
+                        seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-                        if (obj1.photonView.isMine)
+                        if (seatView.photonView.isMine)
                         {
                             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 1;
                             int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -232,7 +232,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                         arr[3] = networkObj.p4.isPlayerSenior;
                         Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
                         Debug.Log("photonsview4.photonView.isMine");
-                            obj1.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p5", id, this.name, start, turn,arr);
+                            seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p5", id, this.name, start, turn,arr);
                         }
                     
                 }
@@ -518,10 +518,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
             id = ThrowCard(ref networkObj.p1, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-            photonsview obj = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
-            obj.photonViewe = obj.GetComponent<PhotonView>();
+            photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
+            seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-            if (obj.photonView.isMine)
+            if (seatView.photonView.isMine)
             {
                 GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 2;
                 int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -537,7 +537,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
 
                 Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
                 Debug.Log("photonsview4.photonView.isMine");
-                obj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p2", id, this.name, start, turn, arr);
+                seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p2", id, this.name, start, turn, arr);
 
 
             }
@@ -550,10 +550,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
             id = ThrowCard(ref networkObj.p2, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-            photonsview objj = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
-            objj.photonViewe = objj.GetComponent<PhotonView>();
+            photonsview seatView = GameObject.Find("p3(Clone)").GetComponent<photonsview>();
+            seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-            if (objj.photonView.isMine)
+            if (seatView.photonView.isMine)
             {
                 GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 3;
                 int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -570,7 +570,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
 
                 Debug.Log("photonsview4.photonView.isMine");
-                objj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p3", id, this.name, start, turn, arr);
+                seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p3", id, this.name, start, turn, arr);
 
             }
         }
@@ -580,10 +580,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
             id = ThrowCard(ref networkObj.p3, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-            photonsview objjj = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
-            objjj.photonViewe = objjj.GetComponent<PhotonView>();
+            photonsview seatView = GameObject.Find("p4(Clone)").GetComponent<photonsview>();
+            seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-            if (objjj.photonView.isMine)
+            if (seatView.photonView.isMine)
             {
                 GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 4;
                 int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -600,7 +600,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
 
                 Debug.Log("photonsview4.photonView.isMine");
-                objjj.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p4", id, this.name, start, turn, arr);
+                seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p4", id, this.name, start, turn, arr);
             }
         }
         else if (GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start == 4)
@@ -609,10 +609,10 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
             id = ThrowCard(ref networkObj.p4, id);
             Debug.Log("cardIndex   " + id);
             GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().turn++;
-            photonsview obj1 = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
-            obj1.photonViewe = obj1.GetComponent<PhotonView>();
+            photonsview seatView = GameObject.Find("p5(Clone)").GetComponent<photonsview>();
+            seatView.photonViewe = seatView.GetComponent<PhotonView>();
 
-            if (obj1.photonView.isMine)
+            if (seatView.photonView.isMine)
             {
                 GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start = 1;
                 int start = GameObject.Find("p2(Clone)").GetComponent<NetworkBroadcast>().Player_To_Start;
@@ -629,7 +629,7 @@ public class MyPlayer : MonoBehaviour,IPointerClickHandler {
                 arr[3] = networkObj.p4.isPlayerSenior;
                 Debug.Log(arr[0] + "    " + arr[1] + "    " + arr[2] + "    " + arr[3]);
                 Debug.Log("photonsview4.photonView.isMine");
-                obj1.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p5", id, this.name, start, turn, arr);
+                seatView.photonView.RPC("OnePlayerAnimation", PhotonTargets.Others, "p5", id, this.name, start, turn, arr);
             }
 
         }
