@@ -130,8 +130,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
@@ -147,8 +146,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -164,8 +162,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -179,8 +176,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
@@ -237,8 +233,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
@@ -254,8 +249,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -272,8 +266,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -287,8 +280,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
@@ -346,8 +338,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
@@ -363,8 +354,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -380,8 +370,7 @@ public class CardChangingMul : MonoBehaviour {
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -396,8 +385,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[index].runtimeAnimatorController = ravc1;
                     tossPlay[index].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
                     Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
@@ -473,8 +461,7 @@ public class CardChangingMul : MonoBehaviour {
                     GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = cardBack;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
                     Debug.Log(tossPlay[CardsLogicNetwork.num1] + " " + sa3);
-                    string ss1 = t1.text;
-                    t1.text = ss1 + tossPlay[CardsLogicNetwork.num1].name + " " + sa3 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa3 + "   ";
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
@@ -500,8 +487,7 @@ public class CardChangingMul : MonoBehaviour {
                     RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
                     tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = ravc1;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
@@ -528,8 +514,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     audioSource.PlayOneShot(tossSound);
 
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
 
                     photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     seatView.photonViewe = seatView.GetComponent<PhotonView>();
@@ -552,8 +537,7 @@ public class CardChangingMul : MonoBehaviour {
 
                     audioSource.PlayOneShot(tossSound);
 
-                    string ss11 = t1.text;
-                    t1.text = ss11 + tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
 
                     photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     seatView.photonViewe = seatView.GetComponent<PhotonView>();
