@@ -126,13 +126,13 @@ public class CardChangingMul : MonoBehaviour {
                 if (CardsLogicNetwork.turn == 1)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P41";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P41";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -140,13 +140,13 @@ public class CardChangingMul : MonoBehaviour {
                 }
                 else if (CardsLogicNetwork.turn == 2)
                 {
-                    Sprite cardBack = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
-                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardBack;
-                    string sa1 = "P42";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    Sprite cardFront = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
+                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardFront;
+                    string controllerName = "P42";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -157,12 +157,12 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 3)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P43";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P43";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -172,12 +172,12 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 4)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P44";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P44";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -229,13 +229,13 @@ public class CardChangingMul : MonoBehaviour {
                 if (CardsLogicNetwork.turn == 1)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P21";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P21";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -245,11 +245,11 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 2)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P22";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    string controllerName = "P22";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -259,14 +259,14 @@ public class CardChangingMul : MonoBehaviour {
                 }
                 else if (CardsLogicNetwork.turn == 3)
                 {
-                    Sprite cardBack = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
-                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardBack;
-                    string sa1 = "P23";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    Sprite cardFront = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
+                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardFront;
+                    string controllerName = "P23";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -276,12 +276,12 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 4)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P24";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P24";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -334,13 +334,13 @@ public class CardChangingMul : MonoBehaviour {
                 if (CardsLogicNetwork.turn == 1)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P31";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P31";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -350,11 +350,11 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 2)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P32";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    string controllerName = "P32";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
                     tossPlay[index].enabled = true;
 
                     tossPlay[index].SetBool("flag1", true);
@@ -365,12 +365,12 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 3)
                 {
                     GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P33";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    string controllerName = "P33";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -379,14 +379,14 @@ public class CardChangingMul : MonoBehaviour {
                 }
                 else if (CardsLogicNetwork.turn == 4)
                 {
-                    Sprite cardBack = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
-                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardBack;
-                    string sa1 = "P34";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[index].runtimeAnimatorController = ravc1;
+                    Sprite cardFront = (Sprite)Resources.Load(tossPlay[index].name, typeof(Sprite));
+                    GameObject.Find(tossPlay[index].name).GetComponent<Image>().sprite = cardFront;
+                    string controllerName = "P34";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[index].runtimeAnimatorController = controller;
                     tossPlay[index].enabled = true;
-                    t1.text += tossPlay[index].name + " " + sa1 + "   ";
-                    Debug.Log(tossPlay[index].name + " " + sa1 + "   ");
+                    t1.text += tossPlay[index].name + " " + controllerName + "   ";
+                    Debug.Log(tossPlay[index].name + " " + controllerName + "   ");
 
                     tossPlay[index].SetBool("flag1", true);
 
@@ -454,14 +454,14 @@ public class CardChangingMul : MonoBehaviour {
                
                 if (CardsLogicNetwork.turn == 1)
                 {
-                    string sa3 = "P1 1";
-                    RuntimeAnimatorController ravc2 = (RuntimeAnimatorController)Resources.Load(sa3, typeof(RuntimeAnimatorController));
-                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = ravc2;
-                    Sprite cardBack = (Sprite)Resources.Load(tossPlay[CardsLogicNetwork.num1].name, typeof(Sprite));
-                    GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = cardBack;
+                    string controllerName = "P1 1";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = controller;
+                    Sprite cardFront = (Sprite)Resources.Load(tossPlay[CardsLogicNetwork.num1].name, typeof(Sprite));
+                    GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = cardFront;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
-                    Debug.Log(tossPlay[CardsLogicNetwork.num1] + " " + sa3);
-                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa3 + "   ";
+                    Debug.Log(tossPlay[CardsLogicNetwork.num1] + " " + controllerName);
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + controllerName + "   ";
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
@@ -483,11 +483,11 @@ public class CardChangingMul : MonoBehaviour {
                     // For seats 2 to 4 the toss card stays face down locally. Only seat 1 loads
                     // the face sprite.
                     GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P4 1";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = ravc1;
+                    string controllerName = "P4 1";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
-                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + controllerName + "   ";
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
@@ -505,16 +505,16 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 3)
                 {
                     GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P3 1";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = ravc1;
+                    string controllerName = "P3 1";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
                     audioSource.PlayOneShot(tossSound);
 
-                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + controllerName + "   ";
 
                     photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     seatView.photonViewe = seatView.GetComponent<PhotonView>();
@@ -528,16 +528,16 @@ public class CardChangingMul : MonoBehaviour {
                 else if (CardsLogicNetwork.turn == 4)
                 {
                     GameObject.Find(tossPlay[CardsLogicNetwork.num1].name).GetComponent<Image>().sprite = back;
-                    string sa1 = "P2 1";
-                    RuntimeAnimatorController ravc1 = (RuntimeAnimatorController)Resources.Load(sa1, typeof(RuntimeAnimatorController));
-                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = ravc1;
+                    string controllerName = "P2 1";
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(controllerName, typeof(RuntimeAnimatorController));
+                    tossPlay[CardsLogicNetwork.num1].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num1].enabled = true;
 
                     tossPlay[CardsLogicNetwork.num1].SetBool("flag1", true);
 
                     audioSource.PlayOneShot(tossSound);
 
-                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + sa1 + "   ";
+                    t1.text += tossPlay[CardsLogicNetwork.num1].name + " " + controllerName + "   ";
 
                     photonsview seatView = GameObject.Find("p2(Clone)").GetComponent<photonsview>();
                     seatView.photonViewe = seatView.GetComponent<PhotonView>();
@@ -598,10 +598,10 @@ public class CardChangingMul : MonoBehaviour {
                     CardChangingMul.flags[1] = false;
                     s = TurnAnimator(CardsLogicNetwork.num[1]);
                     Debug.Log(s);
-                    RuntimeAnimatorController ravc = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
                     GameObject.Find(tossPlay[CardsLogicNetwork.num[1]].name).GetComponent<Image>().sprite = back;
                     tossPlay[CardsLogicNetwork.num[1]].enabled = true;
-                    tossPlay[CardsLogicNetwork.num[1]].runtimeAnimatorController = ravc;
+                    tossPlay[CardsLogicNetwork.num[1]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num[1]].SetBool("flag2", true);
 
                     audioSource.PlayOneShot(cardsDistribution);
@@ -620,10 +620,10 @@ public class CardChangingMul : MonoBehaviour {
                     CardChangingMul.flags[2] = false;
                     s = TurnAnimator(CardsLogicNetwork.num[2]);
                     Debug.Log(s);
-                    RuntimeAnimatorController ravc = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
                     GameObject.Find(tossPlay[CardsLogicNetwork.num[2]].name).GetComponent<Image>().sprite = back;
                     tossPlay[CardsLogicNetwork.num[2]].enabled = true;
-                    tossPlay[CardsLogicNetwork.num[2]].runtimeAnimatorController = ravc;
+                    tossPlay[CardsLogicNetwork.num[2]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num[2]].SetBool("flag2", true);
 
                     audioSource.PlayOneShot(cardsDistribution);
@@ -642,9 +642,9 @@ public class CardChangingMul : MonoBehaviour {
                     CardChangingMul.flags[3] = false;
                     s = TurnAnimator(CardsLogicNetwork.num[3]);
                     Debug.Log(s);
-                    RuntimeAnimatorController ravc = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
                     GameObject.Find(tossPlay[CardsLogicNetwork.num[3]].name).GetComponent<Image>().sprite = back;
-                    tossPlay[CardsLogicNetwork.num[3]].runtimeAnimatorController = ravc;
+                    tossPlay[CardsLogicNetwork.num[3]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num[3]].enabled = true;
                     tossPlay[CardsLogicNetwork.num[3]].SetBool("flag2", true);
 
@@ -665,9 +665,9 @@ public class CardChangingMul : MonoBehaviour {
                     CardChangingMul.flags[4] = false;
                     s = TurnAnimator(CardsLogicNetwork.num[4]);
                     Debug.Log(s);
-                    RuntimeAnimatorController ravc = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
+                    RuntimeAnimatorController controller = (RuntimeAnimatorController)Resources.Load(s, typeof(RuntimeAnimatorController));
                     GameObject.Find(tossPlay[CardsLogicNetwork.num[4]].name).GetComponent<Image>().sprite = back;
-                    tossPlay[CardsLogicNetwork.num[4]].runtimeAnimatorController = ravc;
+                    tossPlay[CardsLogicNetwork.num[4]].runtimeAnimatorController = controller;
                     tossPlay[CardsLogicNetwork.num[4]].enabled = true;
                     tossPlay[CardsLogicNetwork.num[4]].SetBool("flag2", true);
 
