@@ -101,9 +101,9 @@ public class CardChanging : MonoBehaviour
                     
                     // For player 1 the card face is loaded by the animator object's own name,
                     // while the other seats show the shared back sprite.
-                    Sprite backSprite = (Sprite)Resources.Load(tossPlay[CardsLogic.num1].name, typeof(Sprite));
+                    Sprite cardFront = (Sprite)Resources.Load(tossPlay[CardsLogic.num1].name, typeof(Sprite));
                     Image imageGo = Go.GetComponent<Image>();
-                    imageGo.sprite = backSprite;
+                    imageGo.sprite = cardFront;
                     tossPlay[CardsLogic.num1].enabled = true;
                     Debug.Log(tossPlay[CardsLogic.num1] + " " + str);
                     // The flag1 parameter starts the toss clip; flag2 is used for dealing.

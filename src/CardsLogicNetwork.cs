@@ -688,24 +688,24 @@ public class CardsLogicNetwork : MonoBehaviour
 			 Image img1 = GameObject.Find (rungAnimator [3].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [3].SetBool ("rung", true);
 		 } else if (cardValue == 3) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [2].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [2].SetBool ("rung", true);
 		 } else if (cardValue == 4) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [1].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [1].SetBool ("rung", true);
 		 }
 	 }
@@ -720,24 +720,24 @@ public class CardsLogicNetwork : MonoBehaviour
 			 Image img1 = GameObject.Find (rungAnimator [1].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [1].SetBool ("rung", true);
 		 } else if (cardValue == 4) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [2].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [2].SetBool ("rung", true);
 		 } else if (cardValue == 3) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [3].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [3].SetBool ("rung", true);
 		 } 
 	 }
@@ -752,24 +752,24 @@ public class CardsLogicNetwork : MonoBehaviour
 			 Image img1 = GameObject.Find (rungAnimator [2].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [2].SetBool ("rung", true);
 		 } else if (cardValue == 2) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [1].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [1].SetBool ("rung", true);
 		 } else if (cardValue == 4) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [3].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [3].SetBool ("rung", true);
 		 } 
 
@@ -785,24 +785,24 @@ public class CardsLogicNetwork : MonoBehaviour
 			 Image img1 = GameObject.Find (rungAnimator [3].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [3].SetBool ("rung", true);
 		 } else if (cardValue == 2) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [2].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [2].SetBool ("rung", true);
 		 } else if (cardValue == 3) {
 			 selectedRung = rungnumber;
 			 Image img1 = GameObject.Find (rungAnimator [1].name).GetComponent<Image> ();
 			 img1.color = new Color (255f, 255f, 255f, 255f);
 
-			 Sprite frontName = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
-			 img1.sprite = frontName;
+			 Sprite cardFront = (Sprite)Resources.Load (selectedRung.ToString (), typeof(Sprite));
+			 img1.sprite = cardFront;
 			 rungAnimator [1].SetBool ("rung", true);
 		 } 
 	 }
