@@ -428,7 +428,7 @@ public class CardsLogic : MonoBehaviour
     /// </summary>
     void rungCallup()
 {
-float a=0F,b=0F,c=0F,d=0F;
+float clubScore=0F,diamondScore=0F,heartScore=0F,spadesScore=0F;
 for(int i=0;i<5;i++)
 {
      Debug.Log(num[i]);
@@ -436,99 +436,99 @@ for(int i=0;i<5;i++)
     {
         if(num[i]==12)
         {
-            a+=2;
+            clubScore+=2;
         }
         else if (num[i]>=9 && num[i]<=11)
          {
-             a+=1.50f;
+             clubScore+=1.50f;
          }
          else if (num[i]>=6 && num[i]<=8)
          {
-             a+=0.9f;
+             clubScore+=0.9f;
          }
          else
          {
-             a+=0.5f;
+             clubScore+=0.5f;
          }
     }
     else if(num[i]>=13 && num[i]<=25)
     {
        if(num[i]==25)
         {
-         b+=2;
+         diamondScore+=2;
         }
         else if (num[i]>=22 && num[i]<=24)
          {
-            b+=1.50f;
+            diamondScore+=1.50f;
          }
          else if (num[i]>=19 && num[i]<=21)
          {
-             b+=0.9f;
+             diamondScore+=0.9f;
          }
          else
          {
-            b+=0.5f;
+            diamondScore+=0.5f;
          }
     }
      else if(num[i]>=26 && num[i]<=38)
     {
        if(num[i]==38)
         {
-            c+=2;
+            heartScore+=2;
          }
         else if (num[i]>=35 && num[i]<=37)
          {
-             c+=1.50f;
+             heartScore+=1.50f;
          }
          else if (num[i]>=32 && num[i]<=34)
          {
-             c+=0.9f;
+             heartScore+=0.9f;
          }
          else
          {
-             c+=0.5f;
+             heartScore+=0.5f;
          }
     }
      else if(num[i]>=39 && num[i]<=51)
     {
         if(num[i]==51)
         {
-            d+=2;
+            spadesScore+=2;
         }
         else if (num[i]>=48 && num[i]<=50)
          {
-             d+=1.50f;
+             spadesScore+=1.50f;
          }
          else if (num[i]>=45 && num[i]<=47)
          {
-             d+=0.9f;
+             spadesScore+=0.9f;
          }
          else
          {
-             d+=0.5f;
+             spadesScore+=0.5f;
          }
     }
 }
-float max = a;
+float bestScore = clubScore;
  selectedRung= 1;
 		// The >= comparisons make ties go to the higher suit number; equal scores for clubs and
 		// spades choose spades (4).
-		if(b>=max)
+		if(diamondScore>=bestScore)
 		{
-			max =b;
+			bestScore =diamondScore;
 			selectedRung = 2;
 		}
-		if(c>=max)
+		if(heartScore>=bestScore)
 			{
-				max = c;
+				bestScore = heartScore;
 				selectedRung =3;
 			}
-		if(d>=max)
+		if(spadesScore>=bestScore)
 			{
-				max =d;
+				bestScore =spadesScore;
 				selectedRung = 4;
 			}
-        t.text += "   " +a+"    "+b+"    "+c+"    "+d+"    "+selectedRung;
+        t.text += "   " +clubScore+"    "+diamondScore+"    "+heartScore+"    "+spadesScore+"    "+selectedRung;
 
 Debug.Log(selectedRung);
 }

@@ -1025,110 +1025,110 @@ public class CardsLogicNetwork : MonoBehaviour
     /// </summary>
     private void rungCallup()
     {
-        float m1 = 0;
-        float m2 = 0;
-        float m3 = 0;
-        float m4 = 0;
+        float clubScore = 0;
+        float diamondScore = 0;
+        float heartScore = 0;
+        float spadesScore = 0;
         for (int i = 0; i < 5; i++)
         {
             if (num[i] >= 0 && num[i] <= 12)
             {
                 if (num[i] == 12)
                 {
-                    m1 = m1 + 2;
+                    clubScore = clubScore + 2;
                 }
                 else if (num[i] >= 9 && num[i] <= 11)
                 {
-                    m1 = m1 + 1.5f;
+                    clubScore = clubScore + 1.5f;
                 }
                 else if (num[i] >= 6 && num[i] <= 8)
                 {
-                    m1 = m1 + 0.9f;
+                    clubScore = clubScore + 0.9f;
                 }
                 else
                 {
-                    m1 = m1 + 0.5f;
+                    clubScore = clubScore + 0.5f;
                 }
             }
             else if (num[i] >= 13 && num[i] <= 25)
             {
                 if (num[i] == 25)
                 {
-                    m2 = m2 + 2;
+                    diamondScore = diamondScore + 2;
                 }
                 else if (num[i] >= 22 && num[i] <= 24)
                 {
-                    m2 = m2 + 1.5f;
+                    diamondScore = diamondScore + 1.5f;
                 }
                 else if (num[i] >= 19 && num[i] <= 21)
                 {
-                    m2 = m2 + 0.9f;
+                    diamondScore = diamondScore + 0.9f;
                 }
                 else
                 {
-                    m2 = m2 + 0.5f;
+                    diamondScore = diamondScore + 0.5f;
                 }
             }
             else if (num[i] >= 26 && num[i] <= 38)
             {
                 if (num[i] == 38)
                 {
-                    m3 = m3 + 2;
+                    heartScore = heartScore + 2;
                 }
                 else if (num[i] >= 35 && num[i] <= 37)
                 {
-                    m3 = m3 + 1.5f;
+                    heartScore = heartScore + 1.5f;
                 }
                 else if (num[i] >= 32 && num[i] <= 34)
                 {
-                    m3 = m3 + 0.9f;
+                    heartScore = heartScore + 0.9f;
                 }
                 else
                 {
-                    m3 = m3 + 0.5f;
+                    heartScore = heartScore + 0.5f;
                 }
             }
             else if (num[i] >= 39 && num[i] <= 51)
             {
                 if (num[i] == 51)
                 {
-                    m4 = m4 + 2;
+                    spadesScore = spadesScore + 2;
                 }
                 else if (num[i] >= 48 && num[i] <= 50)
                 {
-                    m4 = m4 + 1.5f;
+                    spadesScore = spadesScore + 1.5f;
                 }
                 else if (num[i] >= 45 && num[i] <= 47)
                 {
-                    m4 = m4 + 0.9f;
+                    spadesScore = spadesScore + 0.9f;
                 }
                 else
                 {
-                    m4 = m4 + 0.5f;
+                    spadesScore = spadesScore + 0.5f;
                 }
             }
         }
         // Ties go to the higher suit, because each comparison uses >=. For example, num = {10, 12,
-        // 40, 41, 51} gives m1 = 1.5 + 2 = 3.5 and m4 = 0.5 + 0.5 + 2 = 3.0, so suit 1 is chosen.
-        // If both totals were 3.5, suit 4 would win.
-        float r = m1;
+        // 40, 41, 51} gives clubScore = 1.5 + 2 = 3.5 and spadesScore = 0.5 + 0.5 + 2 = 3.0, so
+        // suit 1 is chosen. If both totals were 3.5, suit 4 would win.
+        float bestScore = clubScore;
         selectedRung = 1;
-        if (m2 >= r)
+        if (diamondScore >= bestScore)
         {
-            r = m2;
+            bestScore = diamondScore;
             selectedRung = 2;
         }
-        if (m3 >= r)
+        if (heartScore >= bestScore)
         {
-            r = m3;
+            bestScore = heartScore;
             selectedRung = 3;
         }
-        if (m4 >= r)
+        if (spadesScore >= bestScore)
         {
-            r = m4;
+            bestScore = spadesScore;
             selectedRung = 4;
         }
-        t.text += "   " + m1 + "    " + m2 + "    " + m3 + "    " + m4 + "    " + selectedRung;
+        t.text += "   " + clubScore + "    " + diamondScore + "    " + heartScore + "    " + spadesScore + "    " + selectedRung;
     }
     /// <summary>
     /// This draws size distinct undrawn cards into num[0..size-1], marking each one as drawn, then
