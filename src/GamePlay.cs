@@ -409,29 +409,29 @@ public class GamePlay : MonoBehaviour
 	/// 3 is treated as spades.
 	/// </summary>
 	public int getAverageNoCard(Player p, int leastSuitNo) {
-		int avgImplemented = p.getSuitCount(leastSuitNo);
-		int suitModified = 0;
-		Debug.Log(avgImplemented);
+		int suitCount = p.getSuitCount(leastSuitNo);
+		int cardIndex = 0;
+		Debug.Log(suitCount);
 		// Half the suit count, rounded half up. For example, 5 cards gives (int)(2.5 + 0.5) = 3,
 		// and 4 cards gives (int)(2.0 + 0.5) = 2.
-		double temp = avgImplemented / 2.0;
-		Debug.Log(temp);
-		temp = temp + 0.5;
-		int temp3 = (int)temp;
-		Debug.Log(temp3);
+		double half = suitCount / 2.0;
+		Debug.Log(half);
+		half = half + 0.5;
+		int middle = (int)half;
+		Debug.Log(middle);
 		// The hand is sorted clubs, diamonds, hearts, spades, so the card's index is the offset of
 		// its suit plus its middle position. For example, 3 clubs and 5 diamonds with diamonds
 		// chosen gives 3 + 3 - 1 = 5, the third diamond.
 		if (leastSuitNo == 1) {
-			suitModified = temp3 - 1;
+			cardIndex = middle - 1;
 		} else if (leastSuitNo == 2) {
-			suitModified = p.ClubCount + temp3 - 1;
+			cardIndex = p.ClubCount + middle - 1;
 		} else if (leastSuitNo == 3) {
-			suitModified = p.ClubCount + p.DiamondCount + temp3 - 1;
+			cardIndex = p.ClubCount + p.DiamondCount + middle - 1;
 		} else {
-			suitModified = p.ClubCount + p.DiamondCount + p.HeartCount + temp3 - 1;
+			cardIndex = p.ClubCount + p.DiamondCount + p.HeartCount + middle - 1;
 		}
-		return suitModified;
+		return cardIndex;
 	}
 
 	public void sortCardsOnTheScreen(List<Card> cards, bool CardEnabler) {
