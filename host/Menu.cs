@@ -1,4 +1,4 @@
-// "MenuScene": the objects that the menu's scripts (SceneChanging, Json1, freeCoins,
+// "MenuScene": the objects that the menu's scripts (SceneChanging, PlayerStats, freeCoins,
 // SoomlaStoreScript, ExitGame, SwipeFunctionMultiplayer, FBholder, networking) find by name or
 // hold in their fields, and a button, named for `click NAME`, for each handler a player uses.
 using Soomla.Store.IAP;
@@ -39,7 +39,7 @@ namespace Host
             scene.soundOn = Blank("Sound On");
             scene.soundOf = Blank("Sound Off");
             FBholder fb = Obj("Facebook").AddComponent<FBholder>();
-            Json1 stats = Obj("Player Stats").AddComponent<Json1>();
+            PlayerStats stats = Obj("Player Stats").AddComponent<PlayerStats>();
             SoomlaStoreScript store = Obj("Store").AddComponent<SoomlaStoreScript>();
             ExitGame exit = Obj("Exit Game").AddComponent<ExitGame>();
 

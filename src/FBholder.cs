@@ -356,7 +356,7 @@ public class FBholder : MonoBehaviour
         // These indexers throw if the response lacks "first_name", "last_name" or "id".
         usernameText.text = profile["first_name"];
         PlayerPrefs.SetString("FB_ID",profile["id"].ToString());
-        Json1.updateStats = true;
+        PlayerStats.updateStats = true;
         Debug.Log(true);
         foreach (KeyValuePair <string , string> entry in profile)
         {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class GamePlay : MonoBehaviour
 {
-	public Json1 jsonUpdate;
+	public PlayerStats jsonUpdate;
 	private int totalGames;
 	private int totalGames_count;
 	private int GamesWon;

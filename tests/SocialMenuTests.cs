@@ -312,7 +312,7 @@ namespace Tests
             Assert.Equal("2300", Text("Stats Coins"));
             Assert.Equal("10", Text("Games Played"));
             Assert.Equal("Skilled", Text("Rank Name"));
-            Json1 stats = GameObject.Find("Player Stats").GetComponent<Json1>();
+            PlayerStats stats = GameObject.Find("Player Stats").GetComponent<PlayerStats>();
             Assert.Equal(12, PlayerPrefs.GetInt("Rank_No"));
             Assert.Equal(4, PlayerPrefs.GetInt("Games_Won"));
             Assert.Equal(2, PlayerPrefs.GetInt("Goon_Coat_Won"));

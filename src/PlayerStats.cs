@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-public class Json1 : MonoBehaviour {
+public class PlayerStats : MonoBehaviour {
 	public Slider mainSlider;
 	public Text mainCoins;
 	public Text mainRankNo;
