@@ -116,7 +116,7 @@ namespace Host
             table.rungCards = Enumerable.Range(1, 5).Select(i =>
             {
                 Image card = Picture("Rung Card " + i, rungDialog);
-                card.gameObject.AddComponent<myS>();
+                card.gameObject.AddComponent<RaiseOnClick>();
                 return card;
             }).ToArray();
             for (int suit = 1; suit <= 4; suit++) Btn("Rung " + Suits[suit - 1], rungDialog, rungLogic, "SelectRung", suit);

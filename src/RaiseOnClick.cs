@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class myS : MonoBehaviour, IPointerClickHandler{
+public class RaiseOnClick : MonoBehaviour, IPointerClickHandler{
 
 	
 
